@@ -1,0 +1,20 @@
+using System;
+using System.Data.Linq.Mapping;
+
+namespace BackendPortal.Models
+{
+    /// <summary>
+    /// Base class for the website_sitemisc views. It holds only the id key.
+    /// </summary>
+    [Table(Name = "website_sitemisc")]
+    [Serializable]
+    public class Varios: Audit
+    {
+        #region Columnas BD
+
+        [Column(Name = "id")]
+        public int id { get; set; }
+
+        #endregion
+    }
+}
