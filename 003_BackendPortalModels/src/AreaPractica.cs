@@ -1,6 +1,5 @@
 using System.Data.Linq;
 using System.Data.Linq.Mapping;
-using Microsoft.Practices.ServiceLocation;
 using System.Linq.Expressions;
 using System.ComponentModel.DataAnnotations;
 using System.Web.Mvc;

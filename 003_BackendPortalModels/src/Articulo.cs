@@ -5,7 +5,6 @@ using System.Data.Linq.Mapping;
 using System.Linq.Expressions;
 using System.Data.Linq;
 using System.Data.SqlClient;
-using Microsoft.Practices.ServiceLocation;
 using System.ComponentModel.DataAnnotations;
 
 namespace BackendPortal.Models

@@ -1,4 +1,3 @@
-using BackendPortal.Models.Tools;
 using System;
 using System.Web;
 using System.Data.Linq;

@@ -2,7 +2,6 @@ using System.Web;
 using System.Web.Mvc;
 using System.Web.Security;
 using System.Data.Linq.Mapping;
-using Microsoft.Practices.ServiceLocation;
 using System.Linq.Expressions;
 using System.ComponentModel.DataAnnotations;
 

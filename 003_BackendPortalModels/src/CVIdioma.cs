@@ -6,7 +6,6 @@ using System.Linq.Expressions;
 using System.ComponentModel.DataAnnotations;
 using System.Data.Linq;
 using System.Data.SqlClient;
-using Microsoft.Practices.ServiceLocation;
 
 
 namespace BackendPortal.Models

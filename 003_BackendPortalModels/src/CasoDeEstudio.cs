@@ -2,7 +2,6 @@ using System.Web;
 using System.Data.Linq;
 using System.Data.Linq.Mapping;
 using System.Web.Security;
-using Microsoft.Practices.ServiceLocation;
 using System.Linq.Expressions;
 using System.ComponentModel.DataAnnotations;
 using System.Web.Mvc;

@@ -1,6 +1,5 @@
 using BackendPortal.Models.CustomAttributes;
 using BackendPortal.Models.Interfaces;
-using BackendPortal.Models.Tools;
 using System.Web;
 using System.Data.Linq;
 using System.Data.Linq.Mapping;

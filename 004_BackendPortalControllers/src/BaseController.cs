@@ -23,12 +23,14 @@ namespace BackendPortal.Controllers
         public const string frmCombo = "Combo";
         public const string frmLogin = "Login";
         public const string strKey = "portalweb";
+        public const string strAlta = "ALTA";
+        public const string strEdicion = "EDICION";
 
         #region [ ALERTAS ]
 
-        public void Success(string keyName, string message)
+        public void Success(string keyName, string msg)
         {
-            AddAlert("success", keyName, message);
+            AddAlert("success", keyName, msg);
         }
         public void Information(string keyName, string message)
         {
@@ -38,9 +40,9 @@ namespace BackendPortal.Controllers
         {
             AddAlert("warning", keyName, message);
         }
-        public void Danger(string keyName, string message)
+        public void Danger(string keyName, string msg)
         {
-            AddAlert("error", keyName, message);
+            AddAlert("error", keyName, msg);
         }
         private void AddAlert(string alertStyle, string keyName, string message)
         {

@@ -220,7 +220,7 @@ namespace BackendPortal.Controllers
                 {
                     foreach (string pdfCreado in pdfCreados)
                     {
-                        archive.CreateEntryFromFile(pdfCreado, pdfCreado.Substring(pdfCreado.LastIndexOf("\\")), CompressionLevel.Fastest);
+                        archive.CreateEntryFromFile(pdfCreado, pdfCreado.Substring(pdfCreado.LastIndexOf("\\")), System.IO.Compression.CompressionLevel.Fastest);
                     }
 
                     return Json(new { Result = true, archivo = zipPath });

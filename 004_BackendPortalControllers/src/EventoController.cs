@@ -33,7 +33,7 @@ namespace BackendPortal.Controllers
             {
                 Tools.GrabarErrorLog(ex);
                 Response.StatusCode = 404;
-                BaseController.Danger(BaseController.frmCombo, msg: "Error al obtener las opciones");
+                Danger(BaseController.frmCombo, msg: "Error al obtener las opciones");
             }
             return PartialView("DDLBasicCombo", vm);
         }
@@ -49,7 +49,7 @@ namespace BackendPortal.Controllers
             {
                 Tools.GrabarErrorLog(ex);
                 Response.StatusCode = 404;
-                BaseController.Danger(frmEvento, msg: "Ocurrió un error al obtener las ediciones.");
+                Danger(frmEvento, msg: "Ocurrió un error al obtener las ediciones.");
             }
 
             JsonResult res = Json(new { datos = ediciones.ToArray() });
@@ -90,7 +90,7 @@ namespace BackendPortal.Controllers
             }
             catch (Exception e)
             {
-                BaseController.Danger(frmEvento, msg: "Ocurrió un error al intentar abrir el modal");
+                Danger(frmEvento, msg: "Ocurrió un error al intentar abrir el modal");
                 throw;
             }
         }
@@ -106,7 +106,7 @@ namespace BackendPortal.Controllers
             {
                 Tools.GrabarErrorLog(ex);
                 Response.StatusCode = 404;
-                BaseController.Danger(BaseController.frmModal, msg: "Error al obtener el adjunto.");
+                Danger(BaseController.frmModal, msg: "Error al obtener el adjunto.");
                 return Json(new { response = false });
             }
 
@@ -426,7 +426,7 @@ namespace BackendPortal.Controllers
             }
             else
             {
-                BaseController.Danger(BaseController.frmModal, msg: "Error en el guardado del video..");
+                Danger(BaseController.frmModal, msg: "Error en el guardado del video..");
             }
             return Json(new
             {
@@ -469,7 +469,7 @@ namespace BackendPortal.Controllers
             {
                 Tools.GrabarErrorLog(e);
                 Response.StatusCode = 404;
-                BaseController.Danger(frmEvento, msg: "Ocurrió un error intentando obtener los origenes");
+                Danger(frmEvento, msg: "Ocurrió un error intentando obtener los origenes");
                 return Json(new { response = false });
             }
         }
@@ -493,7 +493,7 @@ namespace BackendPortal.Controllers
             {
                 Tools.GrabarErrorLog(e);
                 Response.StatusCode = 404;
-                BaseController.Danger(frmEvento, msg: "Ocurrió un error intentando guardar los datos");
+                Danger(frmEvento, msg: "Ocurrió un error intentando guardar los datos");
                 return Json(new { response = false });
             }
         }
@@ -743,7 +743,7 @@ namespace BackendPortal.Controllers
                 string newLinkDestino = Path.ChangeExtension(newLink, ".jpg"); // Siempre crea archivo tipo jpg
                 if (newLink == string.Empty || EventoBLL.NormalizarPicturePrincipal(edicion.IdEdicionEvento.Value, newLinkDestino) <= 0)
                 {
-                    BaseController.Danger(BaseController.frmModal, msg: "Error en el alta de la imágen.");
+                    Danger(BaseController.frmModal, msg: "Error en el alta de la imágen.");
                     Tools.GrabarInfoLog("Error en el alta de la imágen principal. newlink: " + newLink 
                         + " - IdEdicionEvento: " + edicion.IdEdicionEvento?.ToString() + " - newLinkDestino: " + newLinkDestino);
                     return false;
@@ -759,7 +759,7 @@ namespace BackendPortal.Controllers
 
                     if (!path)
                     {
-                        BaseController.Danger(BaseController.frmModal, msg: "Error en el alta de la redimensión.");
+                        Danger(BaseController.frmModal, msg: "Error en el alta de la redimensión.");
                         Tools.GrabarInfoLog("Error en el alta de la redimensión imagen principal. newlink: " + newLink
                         + " - IdEdicionEvento: " + edicion.IdEdicionEvento?.ToString() + " - newLinkDestino: " + newLinkDestino);
                         return false;
@@ -782,7 +782,7 @@ namespace BackendPortal.Controllers
                 string newLinkDestino = Path.ChangeExtension(newLink, ".jpg"); // Siempre crea archivo tipo jpg
                 if (newLink == string.Empty || EventoBLL.NormalizarContenidoExtra(contenido.Id.Value, newLinkDestino) <= 0)
                 {
-                    BaseController.Danger(BaseController.frmModal, msg: "Error en el alta de la imágen.");
+                    Danger(BaseController.frmModal, msg: "Error en el alta de la imágen.");
                     Tools.GrabarInfoLog("Error en el alta de la imágen contenido extra. newlink: " + newLink
                         + " - IdEdicionEvento: " + contenido.Id.ToString() + " - newLinkDestino: " + newLinkDestino);
                     return false;
@@ -798,7 +798,7 @@ namespace BackendPortal.Controllers
 
                     if (!path)
                     {
-                        BaseController.Danger(BaseController.frmModal, msg: "Error en el alta de la redimensión.");
+                        Danger(BaseController.frmModal, msg: "Error en el alta de la redimensión.");
                         Tools.GrabarInfoLog("Error en el alta de la redimensión contenido extra. newlink: " + newLink
                         + " - IdEdicionEvento: " + contenido.EdicionEvento_id.ToString() + " - newLinkDestino: " + newLinkDestino);
                         return false;
@@ -821,7 +821,7 @@ namespace BackendPortal.Controllers
                 string newLinkDestino = Path.ChangeExtension(newLink, ".jpg"); // Siempre crea archivo tipo jpg
                 if (newLink == string.Empty || EventoBLL.NormalizarPictureFooter(edicion.IdEdicionEvento.Value, newLinkDestino) <= 0)
                 {
-                    BaseController.Danger(BaseController.frmModal, msg: "Error en el alta de la imágen.");
+                    Danger(BaseController.frmModal, msg: "Error en el alta de la imágen.");
                     Tools.GrabarInfoLog("Error en el alta de la imágen footer. newlink: " + newLink
                         + " - IdEdicionEvento: " + edicion.IdEdicionEvento?.ToString() + " - newLinkDestino: " + newLinkDestino);
                     return false;
@@ -837,7 +837,7 @@ namespace BackendPortal.Controllers
 
                     if (!path)
                     {
-                        BaseController.Danger(BaseController.frmModal, msg: "Error en el alta de la redimensión.");
+                        Danger(BaseController.frmModal, msg: "Error en el alta de la redimensión.");
                         Tools.GrabarInfoLog("Error en el alta de la redimensión footer. newlink: " + newLink
                         + " - IdEdicionEvento: " + edicion.IdEdicionEvento?.ToString() + " - newLinkDestino: " + newLinkDestino);
                         return false;
@@ -854,7 +854,7 @@ namespace BackendPortal.Controllers
 
             if(newLink == string.Empty || EventoBLL.UpdateNombreFileCalendario(newLink, edicion.IdEdicionEvento.Value) < 0)
             {
-                BaseController.Danger(BaseController.frmModal, msg: "Ocurrió un error al intentar subir el archivo calendario.");
+                Danger(BaseController.frmModal, msg: "Ocurrió un error al intentar subir el archivo calendario.");
                 return false;
             }
 
@@ -868,7 +868,7 @@ namespace BackendPortal.Controllers
 
             if (newLink == string.Empty || EventoBLL.NormalizarNombreArchivoAgenda(newLink, edicion.IdEdicionEvento.Value) < 0)
             {
-                BaseController.Danger(BaseController.frmModal, msg: "Ocurrió un error al intentar subir el archivo agenda.");
+                Danger(BaseController.frmModal, msg: "Ocurrió un error al intentar subir el archivo agenda.");
                 return false;
             }
 
@@ -882,7 +882,7 @@ namespace BackendPortal.Controllers
 
             if (newLink == string.Empty || EventoBLL.UpdateNombreFileCalendarioEN(newLink, edicion.IdEdicionEvento.Value) < 0)
             {
-                BaseController.Danger(BaseController.frmModal, msg: "Ocurrió un error al intentar subir el archivo calendario.");
+                Danger(BaseController.frmModal, msg: "Ocurrió un error al intentar subir el archivo calendario.");
                 return false;
             }
 
@@ -898,7 +898,7 @@ namespace BackendPortal.Controllers
 
                 if (newLink == string.Empty || EventoBLL.UpdateNombreFileVideoEvento(adj.IdEdicionEvento, newLink) <= 0)
                 {
-                    BaseController.Danger(BaseController.frmModal, msg: "Error en el alta del archivo.");
+                    Danger(BaseController.frmModal, msg: "Error en el alta del archivo.");
                     return string.Empty;
                 }
             }

@@ -320,7 +320,7 @@ namespace BackendPortal.Controllers
         void DeleteAllFilesByDirectory(string directoryPath)
         {
             foreach (string numFile in Directory.EnumerateFiles(directoryPath))
-                File.Delete(numFile);
+                System.IO.File.Delete(numFile);
         }
 
         bool ProcesarArchivoUpload<T>(T obj) where T : UploadImage

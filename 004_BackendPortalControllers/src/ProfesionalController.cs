@@ -336,9 +336,9 @@ namespace BackendPortal.Controllers
                 //Redimensiones
                 foreach (int redimension in redimensiones)
                 {
-                    ProcesarArchivoRedimension(new RedimensionData(strArchivo: string.Concat(ConfigurationManager.AppSettings["DIR_REPOSITORIO"], "Profesionales\\", nombreArchivo),
-                                                                   redArchivo: string.Concat(ConfigurationManager.AppSettings["DIR_REPOSITORIO"], "Profesionales\\", nombreRedArchivo.Insert((nombreRedArchivo.LastIndexOf('.')), "_" + redimension.ToString())),
-                                                                   quality: quality, redimension: redimension, quality_webp: quality_webp));
+                    ProcesarArchivoRedimension(new RedimensionData(inputRuta: string.Concat(ConfigurationManager.AppSettings["DIR_REPOSITORIO"], "Profesionales\\", nombreArchivo),
+                                                                   outputRuta: string.Concat(ConfigurationManager.AppSettings["DIR_REPOSITORIO"], "Profesionales\\", nombreRedArchivo.Insert((nombreRedArchivo.LastIndexOf('.')), "_" + redimension.ToString())),
+                                                                   quality: quality, width: redimension, height: quality_webp));
                 }
             }
 

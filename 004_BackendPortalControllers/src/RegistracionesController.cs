@@ -47,7 +47,7 @@ namespace BackendPortal.Controllers
                 // On failure the response still carries an empty list, flagged with status 404 so
                 // the grid can show the error message.
                 Response.StatusCode = 404;
-                ModalMensajes.Danger(frmReg, "No Se Lograron Recuperar Resultados. Vuelva a Intentar.");
+                Danger(frmReg, "No Se Lograron Recuperar Resultados. Vuelva a Intentar.");
             }
 
             JsonResult j = Json(new { draw = 0, data = lista }, JsonRequestBehavior.AllowGet);

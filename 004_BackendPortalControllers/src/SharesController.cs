@@ -56,7 +56,7 @@ namespace BackendPortal.Controllers
                 // A failed load still returns the JSON body with an empty data list, but under
                 // status 404 so the client can tell it apart from an empty result.
                 Response.StatusCode = 404;
-                ModalMensajes.Danger(frmShare, "Error Al Cargar La Grilla.");
+                Danger(frmShare, "Error Al Cargar La Grilla.");
             }
 
             // draw is always 0 here, so the grid client gets no per-request counter to echo back.
@@ -87,7 +87,7 @@ namespace BackendPortal.Controllers
                 // through to delete = false with no message shown.
                 if (SharesBLL.DeleteById(id) > 0)
                 {
-                    ModalMensajes.Success(frmShare, "¡Registro Eliminado Con Éxito!");
+                    Success(frmShare, "¡Registro Eliminado Con Éxito!");
                     return Json(new { delete = true });
                 }
             }
@@ -95,7 +95,7 @@ namespace BackendPortal.Controllers
             {
                 Tools.GrabarErrorLog(ex);
                 Response.StatusCode = 404;
-                ModalMensajes.Danger(frmShare, "Error Al Eliminar Registro. Vuelva A Intentar.");
+                Danger(frmShare, "Error Al Eliminar Registro. Vuelva A Intentar.");
             }
 
             return Json(new { delete = false });

@@ -56,7 +56,7 @@ namespace BackendPortal.Controllers
             {
                 Tools.GrabarErrorLog(ex);
                 Response.StatusCode = 404;
-                ModalMensajes.Danger(frmSlide, "Error al cargar el formulario.");
+                Danger(frmSlide, "Error al cargar el formulario.");
             }
 
             return PartialView("ModalSlide", SlideVM);
@@ -78,7 +78,7 @@ namespace BackendPortal.Controllers
             {
                 Tools.GrabarErrorLog(ex);
                 Response.StatusCode = 404;
-                ModalMensajes.Danger(frmSlide, "Error al obtener los slides.");
+                Danger(frmSlide, "Error al obtener los slides.");
             }
 
             // No draw field here, unlike the other grids; the list is sent as an array under data.
@@ -114,13 +114,13 @@ namespace BackendPortal.Controllers
                     // slide.
                     if (SlideBLL.EliminarSlide(slide) > 0)
                     {
-                        ModalMensajes.Success(frmSlide, "El borrado fue exitoso.");
+                        Success(frmSlide, "El borrado fue exitoso.");
 
                         return Json(new { result = true });
                     }
                     else
                     {
-                        ModalMensajes.Danger(frmSlide, "Error al borrar el slide.");
+                        Danger(frmSlide, "Error al borrar el slide.");
                     }
                 }
             }
@@ -128,7 +128,7 @@ namespace BackendPortal.Controllers
             {
                 Tools.GrabarErrorLog(ex);
                 Response.StatusCode = 404;
-                ModalMensajes.Danger(frmSlide, "Error borrando el slide.");
+                Danger(frmSlide, "Error borrando el slide.");
             }
 
             return Json(new { result = false });
@@ -160,7 +160,7 @@ namespace BackendPortal.Controllers
             {
                 Tools.GrabarErrorLog(ex);
                 Response.StatusCode = 404;
-                ModalMensajes.Danger(frmCombo, "Error al obtener las secciones.");
+                Danger(frmCombo, "Error al obtener las secciones.");
             }
 
             return PartialView("DDLBasicSCombo", combo);
@@ -189,12 +189,12 @@ namespace BackendPortal.Controllers
                             slide.id = idNuevoSlide;
                             if (ProcesarArchivoUpload(slide))
                             {
-                                ModalMensajes.Success(frmModal, "Alta de slide exitosa.");
+                                Success(frmModal, "Alta de slide exitosa.");
                                 return Json(new { respuesta = true });
                             }
                         }
 
-                        ModalMensajes.Danger(frmModal, "Error en el alta de slide.");
+                        Danger(frmModal, "Error en el alta de slide.");
                     }
                     else
                     {
@@ -204,11 +204,11 @@ namespace BackendPortal.Controllers
                         // with no new file, ProcesarArchivoUpload returns true.
                         if(SlideBLL.UpdateSlide(slide) > 0 && ProcesarArchivoUpload(slide))
                         {
-                            ModalMensajes.Success(frmModal, "Editado de slide exitoso.");
+                            Success(frmModal, "Editado de slide exitoso.");
                             return Json(new { respuesta = true });
                         }
 
-                        ModalMensajes.Danger(frmModal, "Error en la edición del slide.");
+                        Danger(frmModal, "Error en la edición del slide.");
 
                     }
                 }
@@ -216,12 +216,12 @@ namespace BackendPortal.Controllers
                 {
                     Tools.GrabarErrorLog(ex);
                     Response.StatusCode = 404;
-                    ModalMensajes.Danger(frmModal, $"Error en el procesamiento de {SlideVM.modo}");
+                    Danger(frmModal, $"Error en el procesamiento de {SlideVM.modo}");
                 }
             }
             else
             {
-                ModalMensajes.Danger(frmModal, "Error en los datos del formulario.");
+                Danger(frmModal, "Error en los datos del formulario.");
             }
 
             return Json(new { respuesta = false });
@@ -250,7 +250,7 @@ namespace BackendPortal.Controllers
                 // An empty name means the upload failed; in that case nothing is resized.
                 if(nombreArchivo == string.Empty || SlideBLL.NormalizarImagen(slide.id, nombreArchivoFinalWebP) <= 0)
                 {
-                    ModalMensajes.Danger(frmModal, "Error en el alta de la imágen.");
+                    Danger(frmModal, "Error en el alta de la imágen.");
                     return false;
                 }
 
@@ -271,7 +271,7 @@ namespace BackendPortal.Controllers
 
             if(!result)
             {
-                ModalMensajes.Danger(frmModal, "Error en el alta de la redimensión.");
+                Danger(frmModal, "Error en el alta de la redimensión.");
             }
 
             return result;

@@ -44,7 +44,7 @@ namespace BackendPortal.Controllers
             {
                 Tools.GrabarErrorLog(ex);
                 Response.StatusCode = 404;
-                ModalMensajes.Danger(frmSusc, "No Se Lograron Recuperar Resultados. Vuelva a Intentar.");
+                Danger(frmSusc, "No Se Lograron Recuperar Resultados. Vuelva a Intentar.");
             }
 
             // draw is fixed at 0; the whole filtered list is returned in a single response.
@@ -79,7 +79,7 @@ namespace BackendPortal.Controllers
                 // returns false silently.
                 if (SuscripcionesBLL.DeleteById(id) > 0)
                 {
-                    ModalMensajes.Success(frmSusc, "¡Registro Eliminado Con Éxito!");
+                    Success(frmSusc, "¡Registro Eliminado Con Éxito!");
                     return Json(new { delete = true });
                 }
                 else
@@ -91,7 +91,7 @@ namespace BackendPortal.Controllers
             {
                 Tools.GrabarErrorLog(ex);
                 Response.StatusCode = 404;
-                ModalMensajes.Danger(frmSusc, "Error Al Eliminar El Registro. Vuelva A Intentar.");
+                Danger(frmSusc, "Error Al Eliminar El Registro. Vuelva A Intentar.");
             }
 
             return Json(new { delete = false });

@@ -1,0 +1,16 @@
+using System.Web;
+
+namespace BackendPortal.Models.DTO
+{
+    /// <summary>
+    /// Extra content of an event edition plus the posted image. It must derive from
+    /// EventoContenidoExtra: EventoDAL casts it to that type.
+    /// </summary>
+    public class EventoContenidoExtraDTO : EventoContenidoExtra
+    {
+        /// <summary>
+        /// Uploaded image; not mapped, only the resulting file name is stored.
+        /// </summary>
+        public HttpPostedFileBase PictureUpload { get; set; }
+    }
+}

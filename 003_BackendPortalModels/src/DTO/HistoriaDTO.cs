@@ -1,0 +1,9 @@
+using System;
+
+namespace BackendPortal.Models.DTO
+{
+    [Serializable]
+    public class HistoriaDTO : Historia
+    {
+    }
+}

@@ -1,0 +1,1 @@
+<%@ Application Inherits="BackendPortal.MvcApplication" Language="C#" %>
