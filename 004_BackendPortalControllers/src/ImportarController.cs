@@ -161,9 +161,9 @@ namespace BackendPortal.Controllers
                         Danger(frmImport, "Debe seleccionar un archivo.");
                     }
                 }
-                catch (SqlException ex)
+                catch (MySqlConnector.MySqlException ex) // los procedimientos informan con MYSQL_ERRNO 101 (SIGNAL)
                 {
-                    if (ex.State == 101)
+                    if (ex.Number == 101)
                         Danger(frmImport, "Error: " + ex.Message);
                     else
                         Danger(frmImport, "Error al ingresar los datos en la DB. Por favor vuelva a intentar.");
