@@ -88,6 +88,11 @@ namespace BackendPortal.Controllers
             using (var mensaje = new MailMessage())
             using (var smtp = new SmtpClient())
             {
+                // Mono's SmtpClient does not take the delivery method from <mailSettings>: set it from the section.
+                var cfg = (System.Net.Configuration.SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+                smtp.DeliveryMethod = cfg.DeliveryMethod;
+                smtp.PickupDirectoryLocation = cfg.SpecifiedPickupDirectory.PickupDirectoryLocation;
+                mensaje.From = new MailAddress(cfg.From);
                 mensaje.To.Add(ConfigurationManager.AppSettings["MAIL_DESTINATARIO"]);
                 mensaje.Subject = mail.Subject;
                 mensaje.Body = mail.Contenido;
