@@ -12,6 +12,12 @@ namespace BackendPortal.Models.DTO
         public int IdEdicionEvento { get; set; }
 
         /// <summary>
+        /// Stored video file name, read back by SP_Backend_Evento_GetAdjuntoEvento for the modal.
+        /// </summary>
+        [Column(Name = "NombreVideo")]
+        public string NombreVideo { get; set; }
+
+        /// <summary>
         /// Uploaded file; not mapped, only the resulting file name is stored.
         /// </summary>
         public HttpPostedFileBase LinkUpload { get; set; }
