@@ -17,6 +17,8 @@ namespace BackendPortal.DAL
         public static int Eliminar(int id, string VariosEdicion)
         {
             ConnectionFunctions oCn = new ConnectionFunctions();
+            oCn.AddParam("id", id, System.Data.ParameterDirection.Input);
+            oCn.AddParam("UsuarioEdicion", VariosEdicion, System.Data.ParameterDirection.Input);
 
             return oCn.Update(@"SP_Backend_Varios_DeleteByID");
         }
@@ -29,7 +31,7 @@ namespace BackendPortal.DAL
             ConnectionFunctions oCn = new ConnectionFunctions();
             oCn.AddIdentityParam();
 
-            oCn.Insert(@"SP_Backend_Varios_Insert");
+            oCn.Insert(@"SP_Backend_Varios_Insert", Varios);
 
             return (int)oCn.IdentityValue;
         }
@@ -42,7 +44,7 @@ namespace BackendPortal.DAL
 
             ConnectionFunctions oCn = new ConnectionFunctions();
 
-            return oCn.Update(@"SP_Backend_Varios_Update");
+            return oCn.Update(@"SP_Backend_Varios_Update", Varios);
         }
 
         /// <summary>

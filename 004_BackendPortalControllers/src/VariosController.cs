@@ -616,6 +616,7 @@ namespace BackendPortal.Controllers
 
                 if (idVarios.HasValue)
                 {
+                    VariosModalVM.varios = VariosBLL.ObtenerVariosById(idVarios.Value);
                     VariosModalVM.modo = "EDICION";
                     VariosModalVM.titulo = "Editar Varios";
                     VariosModalVM.boton = "Guardar";
