@@ -17,7 +17,7 @@ fi
 service mariadb start >/dev/null
 db/load.sh
 dotnet build 005_BackendPortalWeb/BackendPortalWeb.csproj -nologo -v q -clp:ErrorsOnly
-mkdir -p /var/lib/backendportal/{Repositorio/PDFs,Temp/Novedades,logs,mail}
+mkdir -p /var/lib/backendportal/{Repositorio/PDFs,Repositorio/Novedades,Temp/Novedades,logs,mail}
 
 pkill -f "fastcgi-mono-server4.*tcp:127.0.0.1:$FCGI_PORT" || true
 sleep 1

@@ -163,7 +163,7 @@ namespace BackendPortal.Controllers
                 0d);
         }
 
-        [CheckSession, ValidateInput(false)]
+        [CheckSession]
         public JsonResult GuardarArticulo(ArticuloVM articuloVM)
         {
             if (ModelState.IsValid)

@@ -6,6 +6,8 @@ using System.Net.Http;
 using System.Text;
 using System.Web.Script.Serialization;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace BackendPortal.Tests
 {
     /// <summary>
