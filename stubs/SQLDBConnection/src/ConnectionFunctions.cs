@@ -268,7 +268,10 @@ namespace SQLDBConnection
 
         private static string CadenaConexion()
         {
-            ConnectionStringSettings cs = ConfigurationManager.ConnectionStrings[NombreConexion];
+            // Outside a web host, Mono's System.Web swaps the process's configuration for the web one, which may
+            // not see the program's own .config: fall back to reading that file.
+            ConnectionStringSettings cs = ConfigurationManager.ConnectionStrings[NombreConexion]
+                ?? ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).ConnectionStrings.ConnectionStrings[NombreConexion];
             if (cs == null || string.IsNullOrWhiteSpace(cs.ConnectionString))
                 throw new ConfigurationErrorsException("Connection string '" + NombreConexion + "' is missing from the configuration file.");
             return cs.ConnectionString;

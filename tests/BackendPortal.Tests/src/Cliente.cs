@@ -76,6 +76,10 @@ namespace BackendPortal.Tests
             return http.SendAsync(req).Result;
         }
 
+        /// <summary>Cadena de conexión de las pruebas (ver ConnectionFunctions: bajo Mono, System.Web cambia la configuración).</summary>
+        public static string CadenaConexion => (System.Configuration.ConfigurationManager.ConnectionStrings["BackendPortal"]
+            ?? System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None).ConnectionStrings.ConnectionStrings["BackendPortal"]).ConnectionString;
+
         public static string Unico(string prefijo)
         {
             return prefijo + Guid.NewGuid().ToString("N").Substring(0, 8);

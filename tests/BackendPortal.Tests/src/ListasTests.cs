@@ -18,7 +18,7 @@ namespace BackendPortal.Tests
 
         private static void Sql(string sql, params object[] valores)
         {
-            using (var cn = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["BackendPortal"].ConnectionString))
+            using (var cn = new MySqlConnection(Cliente.CadenaConexion))
             {
                 cn.Open();
                 var cmd = new MySqlCommand(sql, cn);

@@ -30,7 +30,7 @@ namespace BackendPortal.Tests
 
         private static object Sql(string sql, params (string, object)[] p)
         {
-            using (var cn = new MySqlConnection(ConfigurationManager.ConnectionStrings["BackendPortal"].ConnectionString))
+            using (var cn = new MySqlConnection(Cliente.CadenaConexion))
             using (var cmd = new MySqlCommand(sql, cn))
             {
                 cn.Open();

@@ -12,7 +12,7 @@ namespace BackendPortal.Tests
 
         private static int Escalar(string sql)
         {
-            using (var cn = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["BackendPortal"].ConnectionString))
+            using (var cn = new MySqlConnection(Cliente.CadenaConexion))
             {
                 cn.Open();
                 return System.Convert.ToInt32(new MySqlCommand(sql, cn).ExecuteScalar());
