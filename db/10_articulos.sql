@@ -195,12 +195,4 @@ BEGIN
     END IF;
 END //
 
--- Combo de autores (Profesional/LlenarProfesionales) que usan los artículos.
-DROP PROCEDURE IF EXISTS SP_Backend_Profesional_ComboProfesionales_Get //
-CREATE PROCEDURE SP_Backend_Profesional_ComboProfesionales_Get()
-BEGIN
-    SELECT p.id AS Id, CONCAT(p.last_name, ', ', p.first_name) AS Descripcion
-    FROM profesionals_profesional p WHERE p.Activo = 1 ORDER BY p.last_name, p.first_name;
-END //
-
 DELIMITER ;

@@ -160,6 +160,7 @@ namespace BackendPortal.Controllers
             if (!ModelState.IsValid)
             {
                 Danger(frmModal, "Error en los datos del formulario.");
+                return Json(new { success = false });
             }
             try
             {

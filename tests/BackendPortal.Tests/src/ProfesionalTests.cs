@@ -210,6 +210,11 @@ namespace BackendPortal.Tests
             Assert.Equal(new[] { "Energía", "Permisos" }, AreaPracticaDAL.GetItemsByArea(id).Select(i => i.Item_es).ToArray());
             Assert.Null(AreaPracticaDAL.GetAreaPracticaByID(id).parent_id);
 
+            campos[2] = ("areaPractica.name_es", "");
+            Assert.Equal(false, c.Json("/AreaPractica/GuardarAreaPractica", campos.ToArray())["success"]);
+            Assert.Equal(nombre, AreaPracticaDAL.GetAreaPracticaByID(id).name_es);
+            campos[2] = ("areaPractica.name_es", nombre);
+
             campos[1] = ("areaPractica.id", -1);
             Assert.Equal(false, c.Json("/AreaPractica/GuardarAreaPractica", campos.ToArray())["success"]);
             Assert.Contains("Error en la edición de la área práctica.", System.Net.WebUtility.HtmlDecode(c.Alertas("Modal")));
