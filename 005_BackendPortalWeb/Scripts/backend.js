@@ -26,9 +26,18 @@ async function json(url, datos) {
     try { return JSON.parse(t); } catch (e) { return { success: false }; }
 }
 
+// Cada acción limpia las alertas; CargarAlertas consume las pendientes, así que una respuesta vacía no borra las ya mostradas.
+// Con el diálogo abierto se muestran dentro de él.
+function cajaAlertas() {
+    var d = document.getElementById('dialog');
+    return d && d.open ? document.getElementById('alertsModal') : document.getElementById('alerts');
+}
+
+function limpiarAlertas() { cajaAlertas().innerHTML = ''; }
+
 async function cargarAlertas() {
-    var r = await enviar('/Home/CargarAlertas', { keyName: claves });
-    document.getElementById('alerts').innerHTML = await r.text();
+    var html = await (await enviar('/Home/CargarAlertas', { keyName: claves })).text();
+    if (html.trim()) cajaAlertas().innerHTML = html;
 }
 
 function texto(v) {
@@ -64,6 +73,7 @@ function boton(texto, js) { return '<button type="button" onclick="' + js.replac
 
 async function accion(url, datos, pregunta) {
     if (pregunta && !confirm(pregunta)) return;
+    limpiarAlertas();
     var j = await json(url, datos);
     recargar();
     cargarAlertas();
@@ -77,7 +87,8 @@ function activar(el) {
 
 async function abrirModal(url, datos) {
     var d = document.getElementById('dialog');
-    d.innerHTML = await (await enviar(url, datos)).text();
+    limpiarAlertas();
+    d.innerHTML = '<div id="alertsModal"></div>' + await (await enviar(url, datos)).text();
     activar(d);
     if (!d.open) d.showModal();
     cargarAlertas();
@@ -110,6 +121,7 @@ document.addEventListener('submit', async function (e) {
     var f = e.target;
     if (!f.dataset.url) return;
     e.preventDefault();
+    limpiarAlertas();
     var j = await json(f.dataset.url, new FormData(f));
     if (f.dataset.ok) window[f.dataset.ok](j, f);
     else if (j.success && f.closest('dialog')) { cerrarModal(); recargar(); }
