@@ -128,4 +128,4 @@ document.addEventListener('submit', async function (e) {
     cargarAlertas();
 });
 
-document.addEventListener('DOMContentLoaded', function () { activar(document.body); });
+document.addEventListener('DOMContentLoaded', function () { document.querySelectorAll('[data-combo]').forEach(cargarCombo); });
