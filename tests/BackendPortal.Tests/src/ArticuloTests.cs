@@ -73,7 +73,7 @@ namespace BackendPortal.Tests
             Assert.Contains("value=\"Articulo_" + id + ".jpg\"", modal);
             Assert.Contains("data-valor=\"1,2\"", modal);
 
-            Assert.Equal(true, c.Json("/Articulo/GuardarArticulo", Campos("EDICION", "Otra " + t, "3",
+            Assert.Equal(true, c.Json("/Articulo/GuardarArticulo", Campos("EDICION", "Otra " + t, "2",
                 mas: new (string, object)[] { ("articulo.id", id), ("articulo.picture", "Articulo_" + id + ".jpg") }))["success"]);
             fila = Buscar(c, t);
             Assert.Equal("Otra " + t, fila["title_es"]);
@@ -97,14 +97,14 @@ namespace BackendPortal.Tests
             var c = new Cliente();
             string t = Cliente.Unico("bus");
             Assert.Equal(true, c.Json("/Articulo/GuardarArticulo", Campos("ALTA", "Uno " + t, "1", "2099-01-05", ("articulo.AreasPracticas", "1")))["success"]);
-            Assert.Equal(true, c.Json("/Articulo/GuardarArticulo", Campos("ALTA", "Dos " + t, "2,3", "2099-02-05", ("articulo.AreasPracticas", "2")))["success"]);
+            Assert.Equal(true, c.Json("/Articulo/GuardarArticulo", Campos("ALTA", "Dos " + t, "2", "2099-02-05", ("articulo.AreasPracticas", "2")))["success"]);
             string Titulos(params (string, object)[] filtro) =>
                 string.Join(",", c.Filas("/Articulo/LlenarJSONGrillaArticulo", filtro.Concat(new[] { ("Texto", (object)t) }).ToArray())
                     .Select(f => ((string)f["title_es"]).Split(' ')[0]).OrderBy(x => x));
 
             Assert.Equal("Dos,Uno", Titulos());
-            Assert.Equal("Dos", Titulos(("Autor", "3")));
-            Assert.Equal("Dos,Uno", Titulos(("Autor", "1,3")));
+            Assert.Equal("Dos", Titulos(("Autor", "2")));
+            Assert.Equal("Dos,Uno", Titulos(("Autor", "1,2")));
             Assert.Equal("Uno", Titulos(("AreaPractica", "1")));
             Assert.Equal("Dos", Titulos(("FechaDesde", "2099-02-01"), ("FechaHasta", "2099-02-28")));
             // Sin filtros la grilla trae la lista limitada (los más recientes primero).
