@@ -15,8 +15,9 @@ function datosForm(datos) {
     return fd;
 }
 
+// datos === 'GET' pide la url con GET (acciones [HttpGet]); si no, POST con FormData.
 async function enviar(url, datos) {
-    var r = await fetch(url, { method: 'POST', body: datosForm(datos), credentials: 'same-origin' });
+    var r = await fetch(url, datos === 'GET' ? { credentials: 'same-origin' } : { method: 'POST', body: datosForm(datos), credentials: 'same-origin' });
     if (r.redirected && /\/Home\/Login/i.test(r.url)) location = '/Home/Login';
     return r;
 }
@@ -57,14 +58,17 @@ async function grilla(id, cfg) {
     if (cfg) grillas[id] = cfg;
     cfg = grillas[id];
     var form = cfg.form ? new FormData(document.getElementById(cfg.form)) : cfg.datos;
-    var filas = filasDe(await json(cfg.url, form));
-    var cols = cfg.columnas || (filas.length ? Object.keys(filas[0]).filter(function (k) { return typeof filas[0][k] !== 'object' || filas[0][k] === null; }) : []);
-    var h = '<tr>' + cols.map(function (c) { return '<th>' + c + '</th>'; }).join('') + (cfg.acciones ? '<th></th>' : '') + '</tr>';
+    pintar(id, filasDe(await json(cfg.url, form)), cfg.columnas, cfg.acciones);
+    cargarAlertas();
+}
+
+function pintar(id, filas, cols, acciones) {
+    cols = cols || (filas.length ? Object.keys(filas[0]).filter(function (k) { return typeof filas[0][k] !== 'object' || filas[0][k] === null; }) : []);
+    var h = '<tr>' + cols.map(function (c) { return '<th>' + c + '</th>'; }).join('') + (acciones ? '<th></th>' : '') + '</tr>';
     filas.forEach(function (f) {
-        h += '<tr>' + cols.map(function (c) { return '<td>' + texto(f[c]) + '</td>'; }).join('') + (cfg.acciones ? '<td>' + cfg.acciones(f) + '</td>' : '') + '</tr>';
+        h += '<tr>' + cols.map(function (c) { return '<td>' + texto(f[c]) + '</td>'; }).join('') + (acciones ? '<td>' + acciones(f) + '</td>' : '') + '</tr>';
     });
     document.getElementById(id).innerHTML = h;
-    cargarAlertas();
 }
 
 function recargar() { for (var id in grillas) grilla(id); }
