@@ -10,9 +10,9 @@ WHERE NOT EXISTS (SELECT 1 FROM profesionals_practicearea WHERE slug = 'societar
 INSERT INTO profesionals_practicearea (name, name_es, name_en, slug, Activo, FechaAlta, UsuarioAlta)
 SELECT 'Tax', 'Impuestos', 'Tax', 'impuestos', 1, NOW(), 'seed'
 WHERE NOT EXISTS (SELECT 1 FROM profesionals_practicearea WHERE slug = 'impuestos');
-INSERT INTO profesionals_profesional (visible, first_name, last_name, kind, email, initials, slug, Activo, FechaAlta, UsuarioAlta)
-SELECT 1, 'María', 'López', 'partner', 'mlopez@localhost', 'MLO', 'maria-lopez', 1, NOW(), 'seed'
+INSERT INTO profesionals_profesional (visible, first_name, last_name, kind, email, phone, gender, initials, slug, Activo, FechaAlta, UsuarioAlta)
+SELECT 1, 'María', 'López', 'partner', 'mlopez@example.com', '4000-0001', 'F', 'MLO', 'maria-lopez', 1, NOW(), 'seed'
 WHERE NOT EXISTS (SELECT 1 FROM profesionals_profesional WHERE initials = 'MLO');
-INSERT INTO profesionals_profesional (visible, first_name, last_name, kind, email, initials, slug, Activo, FechaAlta, UsuarioAlta)
-SELECT 1, 'Juan', 'Pérez', 'associate', 'jperez@localhost', 'JPE', 'juan-perez', 1, NOW(), 'seed'
+INSERT INTO profesionals_profesional (visible, first_name, last_name, kind, email, phone, gender, initials, slug, Activo, FechaAlta, UsuarioAlta)
+SELECT 1, 'Juan', 'Pérez', 'associated', 'jperez@example.com', '4000-0002', 'M', 'JPE', 'juan-perez', 1, NOW(), 'seed'
 WHERE NOT EXISTS (SELECT 1 FROM profesionals_profesional WHERE initials = 'JPE');

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using BackendPortal.Models;
@@ -12,6 +13,11 @@ namespace BackendPortal.BLL
     /// </summary>
     public class VariosBLL : BaseBLL
     {
+        public static IList<VariosDTO> ObtenerVarios()
+        {
+            return GetEntity<Varios, VariosDTO>(XX => XX.Activo == true);
+        }
+
         /// <summary>
         /// The query filters on id and returns the first match, so a missing id yields null rather
         /// than an exception; callers must check for null before reading fields.

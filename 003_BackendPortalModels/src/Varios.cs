@@ -15,6 +15,9 @@ namespace BackendPortal.Models
         [Column(Name = "id")]
         public int id { get; set; }
 
+        [Column(Name = "Activo")]
+        public Boolean Activo { get; set; }
+
         #endregion
     }
 }

@@ -194,10 +194,16 @@ namespace BackendPortal.Controllers
                                 if (casoVM.Caso.FileUpload_es != null) 
                                 {
                                     okDocs_es = ProcesarAdjuntoUpload(casoVM.Caso.FileUpload_es, casoVM.Caso.IdCaso.Value, "es");
-                                }   
+                                }else
+                                {
+                                    okDocs_es = true;
+                                }
                                 if (casoVM.Caso.FileUpload_en != null)
                                 {
                                     okDocs_en = ProcesarAdjuntoUpload(casoVM.Caso.FileUpload_en, casoVM.Caso.IdCaso.Value, "en");
+                                }else
+                                {
+                                    okDocs_en = true;
                                 }
                             if(okNormalizacion && okDocs_es && okDocs_en)
                                 {

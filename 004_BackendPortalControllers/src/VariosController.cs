@@ -596,7 +596,16 @@ namespace BackendPortal.Controllers
         public JsonResult LlenarJSONGrillaVarios()
         {
             IList<VariosDTO> Varios = new List<VariosDTO>();
-            
+            try
+            {
+                Varios = VariosBLL.ObtenerVarios();
+            }
+            catch (Exception ex)
+            {
+                Tools.GrabarErrorLog(ex);
+                Response.StatusCode = 404;
+                Danger(frmVarios, "Error al obtener los registros");
+            }
 
             JsonResult result = Json(new
             {

@@ -18,7 +18,8 @@ function datosForm(datos) {
 // datos === 'GET' pide la url con GET (acciones [HttpGet]); si no, POST con FormData.
 async function enviar(url, datos) {
     var r = await fetch(url, datos === 'GET' ? { credentials: 'same-origin' } : { method: 'POST', body: datosForm(datos), credentials: 'same-origin' });
-    if (r.redirected && /\/Home\/Login/i.test(r.url)) location = '/Home/Login';
+    // Sin sesión: se va al Login y no sigue (así su aviso no lo consume esta página).
+    if (r.redirected && /\/Home\/Login/i.test(r.url)) { location = '/Home/Login'; return new Promise(function () { }); }
     return r;
 }
 

@@ -3,7 +3,7 @@ using System.Web.Mvc;
 namespace BackendPortal.Controllers
 {
     /// <summary>
-    /// Sin sesión activa, envía al Login (como BaseController.ObtenerSesion).
+    /// Sin sesión activa, envía al Login con el aviso de sesión expirada (como BaseController.ObtenerSesion).
     /// </summary>
     public class CheckSessionAttribute : ActionFilterAttribute
     {
@@ -11,6 +11,7 @@ namespace BackendPortal.Controllers
         {
             if (filterContext.HttpContext.Session["Sesion"] == null)
             {
+                ((BaseController)filterContext.Controller).Danger(BaseController.frmLogin, "Su sesión expiró. Ingrese nuevamente.");
                 filterContext.Result = new RedirectResult("/" + BaseController.frmHome + "/" + BaseController.frmLogin);
             }
         }

@@ -98,12 +98,12 @@ namespace BackendPortal.Tests
         }
 
         [Fact]
-        public void Caso_AltaSinLosDosAdjuntos_QuedaGuardadaPeroInformaError()
+        public void Caso_AltaSinLosDosAdjuntos_EsExitosa()
         {
             var c = new Cliente();
             string titulo = Cliente.Unico("Caso ");
-            Assert.Equal(false, c.Json("/CasosDeEstudio/GuardarCasoDeEstudio", Caso("ALTA", titulo, ("Caso.FileUpload_es", ("caso.pdf", new byte[] { 37 }))))["success"]);
-            Assert.Contains("Error en el alta del caso de estudio.", c.Alertas("Modal"));
+            Assert.Equal(true, c.Json("/CasosDeEstudio/GuardarCasoDeEstudio", Caso("ALTA", titulo, ("Caso.FileUpload_es", ("caso.pdf", new byte[] { 37 }))))["success"]);
+            Assert.Contains("El alta del caso de estudio fué exitoso.", System.Net.WebUtility.HtmlDecode(c.Alertas("Modal")));
             Assert.StartsWith("CasoDeEstudioAdjunto_", (string)Fila(c, "/CasosDeEstudio/LlenarJSONGrillaCasosDeEstudio", titulo)["File_es"]);
         }
     }

@@ -96,16 +96,17 @@ namespace BackendPortal.Tests
         public void Varios_AltaEdicionYBaja_ConSusErrores()
         {
             var c = new Cliente();
-            Assert.Empty(c.Filas("/Varios/LlenarJSONGrillaVarios"));
             Assert.Contains("value=\"ALTA\"", c.Html("/Varios/ModalVarios"));
             Assert.Equal(true, c.Json("/Varios/Guardar", ("modo", "ALTA"), ("varios.id", 0))["success"]);
             int id = Escalar("SELECT MAX(id) FROM website_sitemisc WHERE UsuarioAlta = 'admin'");
             Assert.True(id > 1);
+            Assert.Contains(c.Filas("/Varios/LlenarJSONGrillaVarios"), f => (int)f["id"] == id);
             Assert.Contains("value=\"" + id + "\"", c.Html("/Varios/ModalVarios", ("idVarios", id)));
             Assert.Equal(true, c.Json("/Varios/Guardar", ("modo", "EDICION"), ("varios.id", id))["success"]);
             Assert.Equal(1, Escalar("SELECT COUNT(*) FROM website_sitemisc WHERE id = " + id + " AND UsuarioEdicion = 'admin'"));
 
             Assert.Equal(true, c.Json("/Varios/EliminarVarios", ("id", id))["success"]);
+            Assert.DoesNotContain(c.Filas("/Varios/LlenarJSONGrillaVarios"), f => (int)f["id"] == id);
             Assert.Equal(false, c.Json("/Varios/EliminarVarios", ("id", id))["success"]);
             Assert.Contains("Error al eliminar el Usuario", c.Alertas("Varios"));
             Assert.Equal(false, c.Json("/Varios/Guardar", ("modo", "EDICION"), ("varios.id", id))["success"]);
