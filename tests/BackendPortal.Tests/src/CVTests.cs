@@ -141,7 +141,7 @@ namespace BackendPortal.Tests
             Assert.Contains("Error en los datos del formulario.", c.Alertas("Modal"));
             Assert.Empty(c.Filas("/CV/LlenarJSONGrillaExperiencia", ("idCV", cv)));
             Assert.False(Item(c, "Entrevista", "EDICION", -1, cv, ("date", "2025-01-01")));
-            Assert.Contains("Error en la edición de Entrevista.", System.Net.WebUtility.HtmlDecode(c.Alertas("Modal")));
+            Assert.Contains("Error en la edición de Entrevista.", c.Alertas("Modal"));
         }
 
         [Fact]

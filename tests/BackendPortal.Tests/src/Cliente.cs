@@ -66,7 +66,7 @@ namespace BackendPortal.Tests
 
         public string Alertas(params string[] claves)
         {
-            return Html("/Home/CargarAlertas", claves.Select(c => ("keyName", (object)c)).ToArray());
+            return System.Net.WebUtility.HtmlDecode(Html("/Home/CargarAlertas", claves.Select(c => ("keyName", (object)c)).ToArray()));
         }
 
         public HttpResponseMessage Get(string url, bool conOrigen = true)

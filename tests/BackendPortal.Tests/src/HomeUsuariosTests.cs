@@ -14,7 +14,7 @@ namespace BackendPortal.Tests
             var anonimo = new Cliente(false);
             Assert.Equal(false, anonimo.Json("/Home/Ingresar", ("Usuario", "admin"), ("Contrasena", "mala"))["resultado"]);
             Assert.EndsWith("/Home/Login", anonimo.Post("/Usuarios/EliminarUsuarios", ("id", 1)).RequestMessage.RequestUri.AbsolutePath);
-            Assert.Contains("Su sesión expiró. Ingrese nuevamente.", System.Net.WebUtility.HtmlDecode(anonimo.Alertas("Login")));
+            Assert.Contains("Su sesión expiró. Ingrese nuevamente.", anonimo.Alertas("Login"));
 
             var c = new Cliente();
             Assert.Contains("/Usuarios/Usuarios", c.Get("/Home/Index").Content.ReadAsStringAsync().Result);

@@ -103,7 +103,7 @@ namespace BackendPortal.Tests
             var c = new Cliente();
             string titulo = Cliente.Unico("Caso ");
             Assert.Equal(true, c.Json("/CasosDeEstudio/GuardarCasoDeEstudio", Caso("ALTA", titulo, ("Caso.FileUpload_es", ("caso.pdf", new byte[] { 37 }))))["success"]);
-            Assert.Contains("El alta del caso de estudio fué exitoso.", System.Net.WebUtility.HtmlDecode(c.Alertas("Modal")));
+            Assert.Contains("El alta del caso de estudio fué exitoso.", c.Alertas("Modal"));
             Assert.StartsWith("CasoDeEstudioAdjunto_", (string)Fila(c, "/CasosDeEstudio/LlenarJSONGrillaCasosDeEstudio", titulo)["File_es"]);
         }
     }

@@ -217,7 +217,7 @@ namespace BackendPortal.Tests
 
             campos[1] = ("areaPractica.id", -1);
             Assert.Equal(false, c.Json("/AreaPractica/GuardarAreaPractica", campos.ToArray())["success"]);
-            Assert.Contains("Error en la edición de la área práctica.", System.Net.WebUtility.HtmlDecode(c.Alertas("Modal")));
+            Assert.Contains("Error en la edición de la área práctica.", c.Alertas("Modal"));
 
             Assert.Equal(true, c.Json("/AreaPractica/EliminarAreaPractica", ("idAreaPractica", id))["success"]);
             Assert.DoesNotContain(c.Filas("/AreaPractica/LlenarJSONGrillaAreaPractica"), f => (int)f["id"] == id);
