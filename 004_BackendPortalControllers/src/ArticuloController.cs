@@ -118,6 +118,7 @@ namespace BackendPortal.Controllers
             return Json(new { success = false });
         }
 
+        [CheckSession]
         public JsonResult HabilitarArticulo(int idArticulo, int habilitado)
         {
             try
@@ -277,6 +278,7 @@ namespace BackendPortal.Controllers
             return PartialView("DDLBasicCombo", obj);
         }
 
+        [CheckSession]
         public JsonResult CrearTag(string tag_es, string tag_en)
         {
             

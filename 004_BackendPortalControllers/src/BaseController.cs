@@ -230,9 +230,14 @@ namespace BackendPortal.Controllers
 
             SelectPdf.PdfDocument doc = converter.ConvertHtmlString(pdfGeneratorData.HtmlString);
 
-            doc.Save(pdfGeneratorData.RutaArchivo);
-
-            doc.Close();
+            try
+            {
+                doc.Save(pdfGeneratorData.RutaArchivo);
+            }
+            finally
+            {
+                doc.Close();
+            }
         }
 
         [HttpGet]

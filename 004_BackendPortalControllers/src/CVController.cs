@@ -215,6 +215,7 @@ namespace BackendPortal.Controllers
             try
             {
                 string zipPath = "PDFs_" + DateTime.Now.ToString("dd-MM-yyyy", CultureInfo.InvariantCulture) + ".zip";
+                System.IO.File.Delete(pdfDir + zipPath);
 
                 using (ZipArchive archive = ZipFile.Open(pdfDir + zipPath, ZipArchiveMode.Create))
                 {

@@ -127,6 +127,7 @@ namespace BackendPortal.Controllers
                 return Json(new { success = false });
             }
 
+            [CheckSession]
             public JsonResult Habilitar(int idCasoEstudio, int Visible)
             {
                 try

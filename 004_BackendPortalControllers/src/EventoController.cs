@@ -364,8 +364,9 @@ namespace BackendPortal.Controllers
                 Danger(BaseController.frmModal, msg: "Error en los datos del formulario.");
                 return Json(new { response = false });
             }
-            return Json(new { response = true });
+            return Json(new { response = false });
         }
+        [CheckSession]
         public JsonResult EliminarEdicionEvento(int EdicionEventoId)
         {
             try
@@ -387,6 +388,7 @@ namespace BackendPortal.Controllers
             }
             return Json(new { response = false });
         }
+        [CheckSession]
         public JsonResult HabilitarEdicionEvento(int IdEdicionEvento, bool Habilitado)
         {
             try
@@ -407,7 +409,7 @@ namespace BackendPortal.Controllers
             }
             return Json(new { response = false });
         }
-        [HttpPost]
+        [HttpPost, CheckSession]
         public JsonResult UploadVideoEvento(AdjuntoEventoDTO adjunto)
         {
             adjunto.LinkUpload = Request.Files[0];
@@ -436,6 +438,7 @@ namespace BackendPortal.Controllers
                 size = string.Format("{0} bytes", adjunto.LinkUpload.ContentLength)
             });
         }
+        [CheckSession]
         public JsonResult EliminarVideoEvento(int IdEdicionEvento)
         {
             try
@@ -479,7 +482,7 @@ namespace BackendPortal.Controllers
             if (!ModelState.IsValid)
             {
                 Danger(frmEvento, msg: "Debe rellenar todos los campos");
-                return Json(new { response = true });
+                return Json(new { response = false });
             }
 
             try
@@ -562,12 +565,14 @@ namespace BackendPortal.Controllers
                         return Json(new { response = true });
                     }
                 }
-
-                agenda.EventoAgenda.UsuarioEdicion = ObtenerSesion().UserID;
-                if (EventoBLL.UpdateAgenda(agenda.EventoAgenda) > 0)
+                else
                 {
-                    Success(frmEvento, msg: "Se modificó con exito");
-                    return Json(new { response = true});
+                    agenda.EventoAgenda.UsuarioEdicion = ObtenerSesion().UserID;
+                    if (EventoBLL.UpdateAgenda(agenda.EventoAgenda) > 0)
+                    {
+                        Success(frmEvento, msg: "Se modificó con exito");
+                        return Json(new { response = true});
+                    }
                 }
             }
             catch (Exception e)

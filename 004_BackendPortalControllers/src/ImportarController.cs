@@ -110,6 +110,7 @@ namespace BackendPortal.Controllers
             return Json(result);
         }
 
+        [CheckSession]
         public JsonResult ImportarExcelMasivo(FormCollection formCollection)
         {
             Tools.TempMenssage.Clear();

@@ -295,6 +295,7 @@ namespace BackendPortal.Controllers
             return Json(new { success = false });
         }
 
+        [CheckSession]
         public JsonResult Habilitar(int idLanding, int Visible)
         {
             try

@@ -173,7 +173,7 @@ namespace BackendPortal.Controllers
                     return false;
                 }
                 
-                if (!ProcesarArchivoRedimension(new RedimensionData(imgRuta + image_name, imgRuta + image_name.Insert(image_name.LastIndexOf('.'), "_mini"), Calidad, Quality, Medida)))
+                if (!ProcesarArchivoRedimension(new RedimensionData(imgRuta + image_name, imgRuta + image_name.Insert(image_name.LastIndexOf('.'), "_mini"), Calidad, Medida, Quality)))
                 {
                     Danger(frmModal, "Error en el alta de la redimensión.");
                     return false;

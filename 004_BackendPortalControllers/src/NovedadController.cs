@@ -97,6 +97,7 @@ namespace BackendPortal.Controllers
             }
             return Json(new { success = false });
         }
+        [CheckSession]
         public JsonResult HabilitarNovedad(int idNovedad, bool value)
         {
             try

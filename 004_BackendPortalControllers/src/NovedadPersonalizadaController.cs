@@ -104,6 +104,7 @@ namespace BackendPortal.Controllers
             }
             return Json(new { success = false });
         }
+        [CheckSession]
         public JsonResult HabilitarNovedadPersonalizada(int idNovedadPersonalizada, int habilitado)
         {
             try

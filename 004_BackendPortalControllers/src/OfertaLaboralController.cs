@@ -63,6 +63,7 @@ namespace BackendPortal.Controllers
 
         // action para habilitar y deshabilitar ofertas
 
+        [CheckSession]
         public JsonResult HabilitarOferta(int IdOferta, bool Habilitado)
         {
             try
@@ -83,6 +84,7 @@ namespace BackendPortal.Controllers
             return Json(new { success = false });
         }
 
+        [CheckSession]
         public JsonResult EliminarOferta(int IdOferta)
         {
             try
@@ -104,6 +106,7 @@ namespace BackendPortal.Controllers
             return Json(new { success = false });
         }
 
+        [CheckSession]
         public JsonResult GuardarOferta(OfertaLaboralVM olvm)
         {
             try

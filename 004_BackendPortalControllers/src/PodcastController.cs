@@ -91,17 +91,18 @@ namespace BackendPortal.Controllers
                     if (!verificarEditar)
                     {
                         Danger(frmModal, "Error en la modificación del podcast.");
+                        return Json(new { Resultado = false });
                     }
                 }
                 else
                 {
                     podcast.UsuarioAlta = sesion.UserID;
                     ultimoID = PodcastBLL.Guardar(podcast);
-                    // A failed insert only flags an error here and does not return. Execution
-                    // carries on to the image step with the id left unchanged.
+                    // A failed insert ends the request here, before the image step.
                     if (ultimoID <= 0)
                     {
                         Danger(frmModal, "Error en el alta del podcast.");
+                        return Json(new { Resultado = false });
                     }
                 }
                 // After an insert the image file must be named with the new id. When editing,
@@ -129,7 +130,7 @@ namespace BackendPortal.Controllers
             return Json(new { Resultado = false });
         }
 
-        [HttpPost, NoDirectAccess]
+        [HttpPost, NoDirectAccess, CheckSession]
         public ActionResult Habilitar(int id, bool visible)
         {
             try
@@ -154,7 +155,7 @@ namespace BackendPortal.Controllers
             return Json(new { Resultado = false });
         }
 
-        [HttpPost, NoDirectAccess]
+        [HttpPost, NoDirectAccess, CheckSession]
         public ActionResult Eliminar(int id)
         {
             try
@@ -209,7 +210,7 @@ namespace BackendPortal.Controllers
                 Response.StatusCode = 404;
                 Danger(frmPodcast, "Error al cargar el formulario.");
             }
-            return PartialView("ModalPodcast", episodioVM);
+            return PartialView("ModalEpisodio", episodioVM);
         }
 
         [HttpPost, NoDirectAccess]
@@ -274,7 +275,7 @@ namespace BackendPortal.Controllers
             return new JsonResult { Data = new { data = episodios.ToArray() }, JsonRequestBehavior = JsonRequestBehavior.AllowGet };
         }
 
-        [HttpPost, NoDirectAccess]
+        [HttpPost, NoDirectAccess, CheckSession]
         public ActionResult EliminarEpisodio(int idEpisodio)
         {
             try

@@ -107,6 +107,7 @@ namespace BackendPortal.Controllers
             return Json(new { success = false }, JsonRequestBehavior.DenyGet);
         }
 
+        [CheckSession]
         public JsonResult HabilitarProfesional(int idProfesional, int habilitado)
         {
             try
@@ -268,6 +269,9 @@ namespace BackendPortal.Controllers
                                         Success(frmModal, "Alta de profesional exitosa.");
                                         return Json(new { success = true }, JsonRequestBehavior.DenyGet);
                                     }
+                                    //falló un archivo: se da de baja el alta para que otro intento no lo duplique
+                                    profesional.UsuarioEdicion = sesion.UserID;
+                                    ProfesionalBLL.EliminarProfesional(profesional);
                                 }
                                 //falló algo
                                 Danger(frmModal, "Error en el alta del profesional.");

@@ -136,6 +136,7 @@ namespace BackendPortal.Controllers
             return Json(new { success = false }, JsonRequestBehavior.DenyGet);
         }
 
+        [CheckSession]
         public JsonResult HabilitarPublicacionExterna(int idPublicacionExterna, int habilitado)
         {
             try

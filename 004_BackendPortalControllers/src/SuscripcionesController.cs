@@ -66,10 +66,10 @@ namespace BackendPortal.Controllers
         }
 
         /// <summary>
-        /// Unlike the Shares delete, this action has no HttpPost attribute, so it also answers GET
-        /// requests.
+        /// Like the Shares delete, this action answers POST requests only.
         /// </summary>
         [CheckSession]
+        [HttpPost]
         public JsonResult DeleteById(int id)
         {
             try

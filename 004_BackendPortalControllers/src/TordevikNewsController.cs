@@ -154,6 +154,8 @@ namespace BackendPortal.Controllers
             return Json(new { success = false });
         }
 
+        [CheckSession]
+        [HttpPost]
         public JsonResult HabilitarTordevikNews(int id, int habilitado)
         {
             try

@@ -153,13 +153,13 @@ namespace BackendPortal.Controllers
 
                 if (tabVM.panelesDTO.panel_oportunidades_es != null)
                 {
-                    tabVM.panelesDTO.panel_oportunidades_es = System.Text.RegularExpressions.Regex.Replace(tabVM.panelesDTO.panel_oportunidades_es, "</?\\w+(\\s*([a-zA-Z ]+=\".+\")*)*\\s*/?>", "", RegexOptions.IgnoreCase);
+                    tabVM.panelesDTO.panel_oportunidades_es = System.Text.RegularExpressions.Regex.Replace(tabVM.panelesDTO.panel_oportunidades_es, "</?\\w+(\\s+[a-zA-Z]+=\"[^\"]*\")*\\s*/?>", "", RegexOptions.IgnoreCase);
                     tabVM.panelesDTO.panel_oportunidades_es = System.Text.RegularExpressions.Regex.Replace(tabVM.panelesDTO.panel_oportunidades_es, @"\r\n", "", RegexOptions.IgnoreCase);
                 }
 
                 if (tabVM.panelesDTO.panel_oportunidades_en != null)
                 {
-                    tabVM.panelesDTO.panel_oportunidades_en = System.Text.RegularExpressions.Regex.Replace(tabVM.panelesDTO.panel_oportunidades_en, "</?\\w+(\\s*([a-zA-Z ]+=\".+\")*)*\\s*/?>", "", RegexOptions.IgnoreCase);
+                    tabVM.panelesDTO.panel_oportunidades_en = System.Text.RegularExpressions.Regex.Replace(tabVM.panelesDTO.panel_oportunidades_en, "</?\\w+(\\s+[a-zA-Z]+=\"[^\"]*\")*\\s*/?>", "", RegexOptions.IgnoreCase);
                     tabVM.panelesDTO.panel_oportunidades_en = System.Text.RegularExpressions.Regex.Replace(tabVM.panelesDTO.panel_oportunidades_en, @"\r\n", "", RegexOptions.IgnoreCase);
                 }
 

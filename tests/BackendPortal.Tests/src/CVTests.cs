@@ -164,8 +164,8 @@ namespace BackendPortal.Tests
             foreach (string s in new[] { "Lucia " + ape, "Acme Legal", "UBA", "Abogada", "Ingl\\351s \\(Avanzado\\)" })
                 Assert.Contains(s, texto);
 
-            // Descargar el zip del día lo borra; así una corrida interrumpida no deja uno que impida crear el nuevo.
-            c.Get("/CV/ExportarComprimidoPDF?nombreComprimido=PDFs_" + DateTime.Now.ToString("dd-MM-yyyy") + ".zip");
+            // Generado dos veces el mismo día sin descargarlo, el segundo zip reemplaza al primero.
+            Assert.Equal(true, c.Json("/CV/GenerarComprimidoPDF", ("Apellido", ape + "Dos"))["Result"]);
             var zip = c.Json("/CV/GenerarComprimidoPDF", ("Apellido", ape));
             var entradas = Zip(c.Get("/CV/ExportarComprimidoPDF?nombreComprimido=" + zip["archivo"]).Content.ReadAsByteArrayAsync().Result);
             Assert.Equal(2, entradas.Count);

@@ -68,6 +68,8 @@ namespace BackendPortal.Tests
             Assert.Null(Fila(c, titulo + "b"));
             Assert.Equal(false, c.Json("/Evento/EliminarEdicionEvento", ("EdicionEventoId", id))["response"]);
             Assert.Contains("Error al eliminar la edici", c.Alertas("Home"));
+            Assert.Equal(false, c.Json("/Evento/GuardarEdicionEvento", Edicion("EDICION", titulo + "c", ("EdicionEvento.IdEdicionEvento", id),
+                ("EdicionEvento.IdEvento", fila["IdEvento"])))["response"]);
 
             var sinTitulo = Edicion("ALTA", "").Where(x => x.Item1 != "EdicionEvento.Title_es").ToArray();
             Assert.Equal(false, c.Json("/Evento/GuardarEdicionEvento", sinTitulo)["response"]);
@@ -96,7 +98,7 @@ namespace BackendPortal.Tests
             foreach (var (e, url, parte) in new[] { (id, "https://youtu.be/2", 2), (id, "https://youtu.be/1", 1), (otra, "https://vimeo.com/9", 1) })
                 Assert.Equal(true, c.Json("/Evento/GuardarContenido", ("EventoContenido.EdicionEvento_id", e), ("EventoContenido.Url", url),
                     ("EventoContenido.IdOrigenContenido", 1), ("EventoContenido.Parte", parte))["response"]);
-            c.Json("/Evento/GuardarContenido", ("EventoContenido.EdicionEvento_id", id), ("EventoContenido.Url", "x"), ("EventoContenido.Parte", 0));
+            Assert.Equal(false, c.Json("/Evento/GuardarContenido", ("EventoContenido.EdicionEvento_id", id), ("EventoContenido.Url", "x"), ("EventoContenido.Parte", 0))["response"]);
             Assert.Contains("Debe rellenar todos los campos", c.Alertas("Evento"));
 
             var lista = Lista(c, "/Evento/ObtenerContenidos?idEventoEdicion=" + id);

@@ -92,6 +92,7 @@ namespace BackendPortal.Tests
             Assert.Contains(r2, Excel(c, "/Registraciones/GetExcelRegistrosTemplate", ("FechaDesde", D(0)), ("FechaHasta", D(0))));
 
             int id = (int)susc.Single(f => (string)f["Email"] == s1)["Id"];
+            c.Get("/Suscripciones/DeleteById?id=" + id); // un enlace (GET) no borra
             Assert.Equal(true, c.Json("/Suscripciones/DeleteById", ("id", id))["delete"]);
             Assert.DoesNotContain(s1, Columna(c.Filas("/Suscripciones/LlenarJSONGrilla", ("FechaDesde", D(0)), ("FechaHasta", D(0))), "Email"));
             Assert.Equal(false, c.Json("/Suscripciones/DeleteById", ("id", id))["delete"]);

@@ -74,6 +74,8 @@ namespace BackendPortal.Tests
             Assert.Equal(false, c.Json("/Podcast/Habilitar", ("id", id1), ("visible", "true"))["Resultado"]);
             Assert.Contains("Error al habilitar/desabilitar el podcast.", c.Alertas("Podcast"));
             Assert.Equal(false, c.Json("/Podcast/Eliminar", ("id", id1))["Resultado"]);
+            Assert.Equal(false, c.Json("/Podcast/GuardarPodcast", ("Modo", "EDICION"), ("Podcast.Id", id1), ("Podcast.Titulo_es", t1),
+                ("Podcast.Titulo_en", "en"), ("Podcast.Picture", "x.png"))["Resultado"]);
         }
 
         [Fact]
@@ -154,7 +156,7 @@ namespace BackendPortal.Tests
             Assert.Equal("Societario", f1["Area"]);
             Assert.Equal("2026-05-04", f1["Date"]);
             Assert.Equal(1, f1["Visible"]);
-            Assert.True(File.Exists(Repo + "Newsletters/Newsletter_" + id1 + "_mini.png"));
+            Assert.Equal(640, SixLabors.ImageSharp.Image.Identify(Repo + "Newsletters/Newsletter_" + id1 + "_mini.png").Width);
 
             string modal = c.Html("/Newsletters/Modal", ("id", id1));
             Assert.Contains("Newsletter_" + id1 + ".png", modal);

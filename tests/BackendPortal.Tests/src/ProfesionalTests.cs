@@ -112,6 +112,14 @@ namespace BackendPortal.Tests
             Assert.Equal(false, c.Json("/Profesional/GuardarProfesional", campos.ToArray())["success"]);
             Assert.Contains("Error en los datos del formulario.", c.Alertas("Modal"));
             ProfesionalDAL.EliminarProfesional(new BackendPortal.Models.DTO.ProfesionalDTO { id = id, UsuarioEdicion = "test" });
+
+            // Si la vCard no se puede guardar, el alta no queda: otro intento no la duplica.
+            string ape2 = Cliente.Unico("Ruiz"), ini2 = Cliente.Unico("W");
+            Directory.CreateDirectory(DirProfesionales + ini2 + ".vcf");
+            campos = Profesional("ALTA", ape2, ini2);
+            campos.Add(("profesional.VCardUpload", ("c.vcf", new byte[] { 66 })));
+            Assert.Equal(false, c.Json("/Profesional/GuardarProfesional", campos.ToArray())["success"]);
+            Assert.DoesNotContain(c.Filas("/Profesional/LlenarJSONGrillaProfesional"), f => (string)f["last_name"] == ape2);
         }
 
         [Fact]

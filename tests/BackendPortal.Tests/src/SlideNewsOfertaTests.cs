@@ -62,6 +62,8 @@ namespace BackendPortal.Tests
             Assert.Equal(true, c.Json("/TordevikNews/Guardar", campos.Concat(new[] { ("tordevikNews.id", (object)id) }).ToArray())["success"]);
             Assert.Equal(8, c.Filas("/TordevikNews/LlenarJSONGrillaTordevikNews").Single(f => (int)f["id"] == id)["nro"]);
 
+            c.Get("/TordevikNews/HabilitarTordevikNews?id=" + id + "&habilitado=0"); // un enlace (GET) no cambia el estado
+            Assert.Equal(true, c.Filas("/TordevikNews/LlenarJSONGrillaTordevikNews").Single(f => (int)f["id"] == id)["Habilitado"]);
             // habilitado es el estado nuevo.
             Assert.Equal(true, c.Json("/TordevikNews/HabilitarTordevikNews", ("id", id), ("habilitado", 0))["success"]);
             Assert.Contains("Deshabilitado.", c.Alertas("TordevikNews"));

@@ -62,6 +62,10 @@ namespace BackendPortal.Tests
             Assert.Equal(false, c.Json("/Varios/GuardarTabPaneles", ("panelesDTO.panel_areas_es", new string('x', 256)))["success"]);
             Assert.Contains("Error en los datos del formulario.", c.Alertas("Varios"));
             Assert.Contains("areas" + p, c.Html("/Varios/Paneles"));
+
+            // El panel de oportunidades se muestra sin etiquetas, con todo su texto (el sitio público lo guarda con HTML).
+            Escalar("UPDATE website_sitemisc SET panel_oportunidades_es = '<p class=\"a\">Uno</p> <b class=\"c\">Dos</b>' WHERE id = 1");
+            Assert.Contains(">Uno Dos<", c.Html("/Varios/Paneles"));
         }
 
         [Fact]
