@@ -139,15 +139,17 @@ namespace BackendPortal.BLL
 
                 if (atributoColumna != null)
                 {
+                    // A [Column] without Name maps to the property's own name.
+                    string nombreColumna = atributoColumna.Name ?? prop.Name;
                     if (!esPrimeraPropiedad)
                     {
                         resultado += ", ";
                     }
 
-                    resultado += atributoColumna.Name;
+                    resultado += nombreColumna;
 
                     //BUSCA CUALES SON LAS PROPIEDADES QUE TIENEN ALIAS
-                    if (iAlias != null && iAlias.Get().TryGetValue(atributoColumna.Name, out columnDest))
+                    if (iAlias != null && iAlias.Get().TryGetValue(nombreColumna, out columnDest))
                     {
                         resultado += " as " + columnDest;
                     }
@@ -197,15 +199,16 @@ namespace BackendPortal.BLL
                     
                     if (atributoColumna != null)
                     {
+                        string nombreColumna = atributoColumna.Name ?? prop.Name;
                         if (!esPrimeraPropiedad)
                         {
                             resultado += ", ";
                         }
 
-                        resultado += atributoColumna.Name;
+                        resultado += nombreColumna;
 
                         //BUSCA CUALES SON LAS PROPIEDADES QUE TIENEN ALIAS
-                        if (iAlias != null && iAlias.Get().TryGetValue(atributoColumna.Name, out columnDest))
+                        if (iAlias != null && iAlias.Get().TryGetValue(nombreColumna, out columnDest))
                         {
                             resultado += " as " + columnDest;
                         }
@@ -251,9 +254,9 @@ namespace BackendPortal.BLL
 
             resultado = ProcesarCondiciones(bodyOperand, ref iParams);
 
-            // WHERE is added only when at least one parameter was produced. An empty result then
-            // adds nothing to the query.
-            if (iParams.Count > 0)
+            // WHERE is added only when the conditions produced any SQL. An empty result then adds
+            // nothing to the query.
+            if (resultado != string.Empty)
             {
                 resultado = " WHERE " + resultado;
             }
@@ -273,7 +276,8 @@ namespace BackendPortal.BLL
             string conector = string.Empty;
 
             // Only == comparisons become leaf conditions. The left side must be a property with
-            // [Column]. The right side must be a constant or a member access.
+            // [Column]. The right side is a constant or is evaluated to its value; null becomes
+            // IS NULL.
             if (expr.NodeType == ExpressionType.Equal)
             {
                 object valor;
@@ -283,7 +287,7 @@ namespace BackendPortal.BLL
                 }else{
                     // A right side that is not a constant, such as a captured local or field, is
                     // evaluated now to get its current value.
-                    valor = GetValue(expr.Right as MemberExpression);
+                    valor = GetValue(expr.Right);
                 }
 
                 PropertyInfo nombrePropiedad = ((expr.Left) as MemberExpression).Member as PropertyInfo;
@@ -291,30 +295,42 @@ namespace BackendPortal.BLL
                 ColumnAttribute NombreColumna = nombrePropiedad.GetCustomAttributes()
                    .Where(atri => atri is ColumnAttribute)
                    .FirstOrDefault() as ColumnAttribute;
+                string nombreColumna = NombreColumna.Name ?? nombrePropiedad.Name;
+
+                // NULL never equals a parameter, so it is compared with IS NULL.
+                if (valor == null)
+                {
+                    return nombreColumna + " IS NULL";
+                }
 
                 // Validación si viene mas de una condición contra la misma columna
-                int CantParametros = iPar.Where(x => x.NombreColumna == NombreColumna.Name).Count();
+                int CantParametros = iPar.Where(x => x.NombreColumna == nombreColumna).Count();
                 
                 // Agregar en la lista de parámetros
                 Models.Param parametro = new Param();
-                parametro.NombreColumna = NombreColumna.Name;
-                parametro.Variable = "@" + NombreColumna.Name + CantParametros;
+                parametro.NombreColumna = nombreColumna;
+                parametro.Variable = "@" + nombreColumna + CantParametros;
                 parametro.Valor = valor;
-                parametro.Tipo = nombrePropiedad.PropertyType;
+                // A nullable column binds as its underlying type.
+                parametro.Tipo = Nullable.GetUnderlyingType(nombrePropiedad.PropertyType) ?? nombrePropiedad.PropertyType;
                 iPar.Add(parametro);
 
                 resultado = parametro.NombreColumna + " = " + parametro.Variable;
             }
             else
             {
-                // Any node that is not AndAlso is joined as OR, and that includes OrElse.
+                // AndAlso is joined as AND and OrElse as OR; any other comparison is rejected.
                 if (expr.NodeType == ExpressionType.AndAlso)
                 {
                     conector = " AND ";
                 }
-                else
+                else if (expr.NodeType == ExpressionType.OrElse)
                 {
                     conector = " OR ";
+                }
+                else
+                {
+                    throw new Exception("Error propiedad");
                 }
 
                 // Each pair is wrapped in parentheses, so the nesting of the lambda is kept: a &&
@@ -325,10 +341,10 @@ namespace BackendPortal.BLL
             return resultado;
         }
 
-        private static object GetValue(MemberExpression member)
+        private static object GetValue(Expression member)
         {
-            // The member is boxed and compiled into a lambda with no parameters, which reads the
-            // closure value at call time. A compile is paid on every call.
+            // The expression is boxed and compiled into a lambda with no parameters, which reads
+            // the closure value at call time. A compile is paid on every call.
             var objectMember = Expression.Convert(member, typeof(object));
             var getterLambda = Expression.Lambda<Func<object>>(objectMember);
             var getter = getterLambda.Compile();

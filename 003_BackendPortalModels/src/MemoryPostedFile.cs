@@ -36,8 +36,8 @@ namespace BackendPortal.Models
             // and ContentLength.
             this.fileBytes = fileBytes;
             this.fileName = fileName;
-            // One stream is shared by all readers; its position is never reset, so a second read
-            // or SaveAs after a read copies only what is left.
+            // One stream is shared by all readers; SaveAs rewinds it, so it always writes the
+            // whole file.
             this.inputStream = new MemoryStream(fileBytes);
         }
 
@@ -64,6 +64,7 @@ namespace BackendPortal.Models
             // FileMode.Create overwrites an existing file of the same name.
             using (var file = new FileStream(filename, FileMode.Create, System.IO.FileAccess.Write))
             {
+                this.InputStream.Position = 0;
                 this.InputStream.CopyTo(file);
             }
         }

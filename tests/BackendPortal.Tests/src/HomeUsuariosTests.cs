@@ -1,3 +1,5 @@
+using System.Data.Linq.Mapping;
+using System.IO;
 using System.Linq;
 using BackendPortal.BLL;
 using BackendPortal.DAL;
@@ -19,6 +21,19 @@ namespace BackendPortal.Tests
             var c = new Cliente();
             Assert.Contains("/Usuarios/Usuarios", c.Get("/Home/Index").Content.ReadAsStringAsync().Result);
             Assert.EndsWith("/Home/Login", c.Get("/Home/Index", conOrigen: false).RequestMessage.RequestUri.AbsolutePath);
+        }
+
+        [Fact]
+        public void SinSesion_HabilitarYLasDemasAccionesQueCambianDatos_VanAlLogin()
+        {
+            var anonimo = new Cliente(false);
+            foreach (string url in new[] { "/Articulo/HabilitarArticulo", "/Articulo/CrearTag", "/Novedad/HabilitarNovedad",
+                "/NovedadPersonalizada/HabilitarNovedadPersonalizada", "/Profesional/HabilitarProfesional", "/PublicacionExterna/HabilitarPublicacionExterna",
+                "/TordevikNews/HabilitarTordevikNews", "/CasosDeEstudio/Habilitar", "/LandingPage/Habilitar", "/Evento/HabilitarEdicionEvento",
+                "/Evento/EliminarEdicionEvento", "/Evento/UploadVideoEvento", "/Evento/EliminarVideoEvento", "/OfertaLaboral/HabilitarOferta",
+                "/OfertaLaboral/EliminarOferta", "/OfertaLaboral/GuardarOferta", "/Podcast/Habilitar", "/Podcast/Eliminar", "/Podcast/EliminarEpisodio",
+                "/Importar/ImportarExcelMasivo" })
+                Assert.EndsWith("/Home/Login", anonimo.Post(url, ("id", 1)).RequestMessage.RequestUri.AbsolutePath);
         }
 
         [Fact]
@@ -60,6 +75,35 @@ namespace BackendPortal.Tests
             Assert.Equal(1, UsuariosBLL.Eliminar(id, "test"));
             Assert.DoesNotContain(UsuariosBLL.ObtenerUsuarios(), x => x.idUsuario == id);
             Assert.Null(UsuariosBLL.ObtenerUsuariosById(-5));
+        }
+
+        [Table(Name = "website_vinculo")]
+        public class VinculoSinNombres
+        {
+            [Column] public int id { get; set; }
+            [Column] public string title_es { get; set; }
+        }
+
+        [Fact]
+        public void BaseBLL_ColumnaSinNombre_ColumnaNullable_Null_YComparacionNoSoportada()
+        {
+            string t = Cliente.Unico("v");
+            int con = VinculosInternacionalesBLL.Insertar(new VinculosInternacionales { title_es = t, TipoVinculo = 1, view_order = 7 }, "test");
+            int sin = VinculosInternacionalesBLL.Insertar(new VinculosInternacionales { title_es = t, TipoVinculo = 1 }, "test");
+            Assert.Equal(new[] { con }, BaseBLL.GetEntity<VinculosInternacionales, VinculosInternacionales>(x => x.title_es == t && x.view_order == 7).Select(x => x.id));
+            Assert.Equal(new[] { sin }, BaseBLL.GetEntity<VinculosInternacionales, VinculosInternacionales>(x => x.title_es == t && x.view_order == null).Select(x => x.id));
+            Assert.Equal(new[] { con, sin }, BaseBLL.GetEntity<VinculoSinNombres, VinculoSinNombres>(x => x.title_es == t).Select(x => x.id).OrderBy(i => i));
+            Assert.Throws<System.Exception>(() => BaseBLL.GetEntity<VinculosInternacionales, VinculosInternacionales>(x => x.view_order != 7));
+        }
+
+        [Fact]
+        public void MemoryPostedFile_GuardaElArchivoEntero_AunDespuesDeLeerlo()
+        {
+            var archivo = new MemoryPostedFile(new byte[] { 1, 2, 3 }, "a.bin");
+            archivo.InputStream.ReadByte();
+            string ruta = Path.GetTempFileName();
+            archivo.SaveAs(ruta);
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(ruta));
         }
     }
 }
