@@ -21,9 +21,7 @@ namespace BackendPortal.DAL
             ConnectionFunctions f = new ConnectionFunctions();
             f.AddParam("FechaDesde", q.FechaDesde);
             f.AddParam("FechaHasta", q.FechaHasta);
-            DataTable excel = f.SelectQuery("SP_Backend_Busquedas_GetExcel", null);
-
-            return excel;
+            return f.SelectQuery("SP_Backend_Busquedas_GetExcel", null);
         }
 
         /// <summary>
@@ -34,8 +32,7 @@ namespace BackendPortal.DAL
             ConnectionFunctions f = new ConnectionFunctions();
             f.AddParam("FechaDesde", q.FechaDesde);
             f.AddParam("FechaHasta", q.FechaHasta);
-            IList<ControlBusqueda> busquedas = f.Select<ControlBusqueda>("SP_Backend_Busquedas_Get", null);
-            return busquedas;
+            return f.Select<ControlBusqueda>("SP_Backend_Busquedas_Get", null);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace BackendPortal.DAL
 
             // Parameters are added to the connection object beforehand, so the explicit list
             // passed here is null.
-            return Cnn.Select<CVDatosDTO>("SP_Backend_CV_Get", (IList<DbParameter>)null);
+            return Cnn.Select<CVDatosDTO>("SP_Backend_CV_Get", null);
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace BackendPortal.DAL
             ConnectionFunctions Cnn = new ConnectionFunctions();
             Cnn.AddParam("CVID", CV.id, ParameterDirection.Input); ;
             Cnn.AddParam("UsuarioEdicion", CV.UsuarioEdicion, ParameterDirection.Input); ;
-            return Cnn.Update("SP_Backend_CV_DeleteByID", (IList<DbParameter>)null);
+            return Cnn.Update("SP_Backend_CV_DeleteByID", null);
         }
 
 
@@ -53,7 +53,7 @@ namespace BackendPortal.DAL
             ConnectionFunctions Cnn = new ConnectionFunctions();
             Cnn.AddParam("CVID", idCV, ParameterDirection.Input); ;
 
-            return Cnn.Select<CVIdiomaDTO>("SP_Backend_CV_Idioma_GetByCVID", (IList<DbParameter>)null);
+            return Cnn.Select<CVIdiomaDTO>("SP_Backend_CV_Idioma_GetByCVID", null);
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace BackendPortal.DAL
             Cnn.AddParam("FechaDesde", busqueda.FechaDesde, ParameterDirection.Input);
             Cnn.AddParam("FechaHasta", busqueda.FechaHasta, ParameterDirection.Input);
 
-            return Cnn.Select<CVIdiomaDTO>("SP_Backend_CV_Idioma_Exportacion_Get", (IList<DbParameter>)null);
+            return Cnn.Select<CVIdiomaDTO>("SP_Backend_CV_Idioma_Exportacion_Get", null);
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace BackendPortal.DAL
             Cnn.AddParam("FechaDesde", busqueda.FechaDesde, ParameterDirection.Input);
             Cnn.AddParam("FechaHasta", busqueda.FechaHasta, ParameterDirection.Input);
 
-            return Cnn.Select<CVEducacionDTO>("SP_Backend_CV_Educacion_Exportacion_Get", (IList<DbParameter>)null);
+            return Cnn.Select<CVEducacionDTO>("SP_Backend_CV_Educacion_Exportacion_Get", null);
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace BackendPortal.DAL
             Cnn.AddParam("FechaDesde", busqueda.FechaDesde, ParameterDirection.Input);
             Cnn.AddParam("FechaHasta", busqueda.FechaHasta, ParameterDirection.Input);
 
-            return Cnn.Select<CVExperienciaDTO>("SP_Backend_CV_Experiencia_Exportacion_Get", (IList<DbParameter>)null);
+            return Cnn.Select<CVExperienciaDTO>("SP_Backend_CV_Experiencia_Exportacion_Get", null);
         }
 
         /// <summary>
@@ -110,7 +110,7 @@ namespace BackendPortal.DAL
             Cnn.AddParam("FechaDesde", busqueda.FechaDesde, ParameterDirection.Input);
             Cnn.AddParam("FechaHasta", busqueda.FechaHasta, ParameterDirection.Input);
 
-            return Cnn.Select<CVDatosDTO>("SP_Backend_CV_Datos_Exportacion_Get", (IList<DbParameter>)null);
+            return Cnn.Select<CVDatosDTO>("SP_Backend_CV_Datos_Exportacion_Get", null);
         }
 
 
@@ -136,7 +136,7 @@ namespace BackendPortal.DAL
             // RetParam must be declared as an output before Insert runs, or ReturnValue has
             // nothing to read.
             Cnn.AddParam("RetParam", 0, ParameterDirection.Output);
-            Cnn.Insert("SP_Backend_CV_Datos_Insert", (IList<DbParameter>)null);
+            Cnn.Insert("SP_Backend_CV_Datos_Insert", null);
             // The cast to int assumes the procedure always sets RetParam. A null or non-int value
             // throws here.
             return (int)Cnn.ReturnValue;
@@ -164,9 +164,7 @@ namespace BackendPortal.DAL
             Cnn.AddParam("UsuarioEdicion", CV.UsuarioEdicion, ParameterDirection.Input);
             Cnn.AddParam("CVID", CV.id, ParameterDirection.Input);
 
-            int result = Cnn.Update("SP_Backend_CV_Datos_Update", (IList<DbParameter>)null);
-
-            return result;
+            return Cnn.Update("SP_Backend_CV_Datos_Update", null);
         }
 
 
@@ -185,7 +183,7 @@ namespace BackendPortal.DAL
             Cnn.AddParam("Ubicacion", experiencia.location, ParameterDirection.Input);
             Cnn.AddParam("UsuarioAlta", experiencia.UsuarioAlta, ParameterDirection.Input);
 
-            return Cnn.Insert("SP_Backend_CV_Experiencia_Insert", (IList<DbParameter>)null); ;
+            return Cnn.Insert("SP_Backend_CV_Experiencia_Insert", null); ;
         }
 
 
@@ -205,7 +203,7 @@ namespace BackendPortal.DAL
             Cnn.AddParam("UsuarioEdicion", experiencia.UsuarioEdicion, ParameterDirection.Input);
             Cnn.AddParam("ExperienciaID", experiencia.id, ParameterDirection.Input);
 
-            return Cnn.Update("SP_Backend_CV_Experiencia_Update", (IList<DbParameter>)null); ;
+            return Cnn.Update("SP_Backend_CV_Experiencia_Update", null); ;
         }
 
 
@@ -223,7 +221,7 @@ namespace BackendPortal.DAL
             Cnn.AddParam("Comentarios", Educacion.comments, ParameterDirection.Input);
             Cnn.AddParam("UsuarioAlta", Educacion.UsuarioAlta, ParameterDirection.Input);
 
-            return Cnn.Insert("SP_Backend_CV_Educacion_Insert", (IList<DbParameter>)null); ;
+            return Cnn.Insert("SP_Backend_CV_Educacion_Insert", null); ;
         }
 
 
@@ -242,7 +240,7 @@ namespace BackendPortal.DAL
             Cnn.AddParam("UsuarioEdicion", Educacion.UsuarioEdicion, ParameterDirection.Input);
             Cnn.AddParam("EducacionID", Educacion.id, ParameterDirection.Input);
 
-            return Cnn.Update("SP_Backend_CV_Educacion_Update", (IList<DbParameter>)null); ;
+            return Cnn.Update("SP_Backend_CV_Educacion_Update", null); ;
         }
         
 
@@ -257,7 +255,7 @@ namespace BackendPortal.DAL
             Cnn.AddParam("Fecha", entrevista.date, ParameterDirection.Input);
             Cnn.AddParam("UsuarioAlta", entrevista.UsuarioAlta, ParameterDirection.Input);
 
-            return Cnn.Insert("SP_Backend_CV_Entrevista_Insert", (IList<DbParameter>)null); ;
+            return Cnn.Insert("SP_Backend_CV_Entrevista_Insert", null); ;
         }
 
 
@@ -274,7 +272,7 @@ namespace BackendPortal.DAL
             Cnn.AddParam("UsuarioEdicion", entrevista.UsuarioEdicion, ParameterDirection.Input);
             Cnn.AddParam("EntrevistaID", entrevista.id, ParameterDirection.Input);
 
-            return Cnn.Update("SP_Backend_CV_Entrevista_Update", (IList<DbParameter>)null); ;
+            return Cnn.Update("SP_Backend_CV_Entrevista_Update", null); ;
         }
 
 

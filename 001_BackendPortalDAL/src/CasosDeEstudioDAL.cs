@@ -21,9 +21,7 @@ namespace BackendPortal.DAL
         {
             var connection = new ConnectionFunctions();
 
-            var result = connection.Select<CasoDeEstudioDTO>("SP_Backend_CasosDeEstudio_GetCasosDeEstudio");
-
-            return result;
+            return connection.Select<CasoDeEstudioDTO>("SP_Backend_CasosDeEstudio_GetCasosDeEstudio");
         }
 
         public static CasoDeEstudio GetCasoEstudioById(int IdCaso)
@@ -54,9 +52,7 @@ namespace BackendPortal.DAL
             connection.AddParam("IdCaso", IdCaso, System.Data.ParameterDirection.Input);
             connection.AddParam("UserId", UserId, System.Data.ParameterDirection.Input);
 
-            var result = connection.Update("SP_Backend_CasosDeEstudio_Delete");
-
-            return result;
+            return connection.Update("SP_Backend_CasosDeEstudio_Delete");
         }
 
         /// <summary>
@@ -71,9 +67,7 @@ namespace BackendPortal.DAL
             connection.AddParam("IdCaso", IdCaso, System.Data.ParameterDirection.Input);
             connection.AddParam("Visible", Visible, System.Data.ParameterDirection.Input);
 
-            var Result = connection.Update("SP_Backend_CasosDeEstudio_UpdateVisible");
-
-            return Result;
+            return connection.Update("SP_Backend_CasosDeEstudio_UpdateVisible");
         }
 
         public static int InsertCasoDeEstudio(CasoDeEstudio caso, String UserId)
@@ -220,9 +214,7 @@ namespace BackendPortal.DAL
             connection.AddParam("AdjuntoName", NewLink, System.Data.ParameterDirection.Input);
             connection.AddParam("Idioma", idioma, System.Data.ParameterDirection.Input);
 
-            var result = connection.Update("SP_Backend_CasosDeEstudio_UpdateLinkAdjunto");
-
-            return result;
+            return connection.Update("SP_Backend_CasosDeEstudio_UpdateLinkAdjunto");
         }
 
         /// <summary>
@@ -237,9 +229,7 @@ namespace BackendPortal.DAL
             connection.AddParam("IdCaso", IdCaso, System.Data.ParameterDirection.Input);
             connection.AddParam("PictureName", NewLink, System.Data.ParameterDirection.Input);
 
-            var result = connection.Update("SP_Backend_CasosDeEstudio_UpdateLinkPicture");
-
-            return result;
+            return connection.Update("SP_Backend_CasosDeEstudio_UpdateLinkPicture");
         }
     }
 }

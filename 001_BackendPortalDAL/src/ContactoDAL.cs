@@ -22,8 +22,7 @@ namespace BackendPortal.DAL
             ConnectionFunctions f = new ConnectionFunctions();
             f.AddParam("FechaDesde", busqueda.FechaDesde);
             f.AddParam("FechaHasta", busqueda.FechaHasta);
-            IList<ModuloContacto> contactos = f.Select<ModuloContacto>("SP_Backend_Contacto_Get", null);
-            return contactos;
+            return f.Select<ModuloContacto>("SP_Backend_Contacto_Get", null);
         }
 
         /// <summary>
@@ -34,9 +33,7 @@ namespace BackendPortal.DAL
             ConnectionFunctions f = new ConnectionFunctions();
             f.AddParam("FechaDesde", busqueda.FechaDesde);
             f.AddParam("FechaHasta", busqueda.FechaHasta);
-            DataTable contactos = f.SelectQuery("SP_Backend_Contacto_ExportacionCompleta_Get", null);
-
-            return contactos;
+            return f.SelectQuery("SP_Backend_Contacto_ExportacionCompleta_Get", null);
         }
     }
 }

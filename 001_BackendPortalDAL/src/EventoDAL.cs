@@ -21,8 +21,7 @@ namespace BackendPortal.DAL
         public static IList<EdicionEventoDTO> GetEdicionesEvento()
         {
             ConnectionFunctions f = new ConnectionFunctions();
-            IList<EdicionEventoDTO> edicionEvento = f.Select<EdicionEventoDTO>("SP_Backend_Evento_GetEventoEdicion", null);
-            return edicionEvento;
+            return f.Select<EdicionEventoDTO>("SP_Backend_Evento_GetEventoEdicion", null);
         }
 
         /// <summary>
@@ -31,8 +30,7 @@ namespace BackendPortal.DAL
         public static IList<Basic> GetEventos()
         {
             ConnectionFunctions f = new ConnectionFunctions();
-            IList<Basic> eventos = f.Select<Basic>("SP_Backend_Evento_GetEventosCombo", null);
-            return eventos;
+            return f.Select<Basic>("SP_Backend_Evento_GetEventosCombo", null);
         }
 
         /// <summary>
@@ -48,8 +46,7 @@ namespace BackendPortal.DAL
             f.Insert("SP_Backend_Evento_AltaEvento", null);
             // The cast throws if ReturnValue is null or not an int, so the procedure must always
             // assign RetParam.
-            int retValue = (int)f.ReturnValue;
-            return retValue;
+            return (int)f.ReturnValue;
         }
 
         /// <summary>
@@ -102,8 +99,7 @@ namespace BackendPortal.DAL
             // The value comes back through ReturnValue once the insert has run.
             f.AddParam("RetParam", 0, ParameterDirection.Output);
             f.Insert("SP_Backend_Evento_InsertEdicionEvento", null);
-            int retValue = (int)f.ReturnValue;
-            return retValue;
+            return (int)f.ReturnValue;
         }
 
         /// <summary>
@@ -167,8 +163,7 @@ namespace BackendPortal.DAL
             f.AddParam("UrlTeaser", Edicion.UrlTeaser);
             f.AddParam("FormID_es", Edicion.FormID_es);
             f.AddParam("FormEventoID", Edicion.FormEventoID);
-            int rowsAffected = f.Update("SP_Backend_Evento_UpdateEdicionEventoByID", null);
-            return rowsAffected;
+            return f.Update("SP_Backend_Evento_UpdateEdicionEventoByID", null);
         }
 
         /// <summary>
@@ -178,8 +173,7 @@ namespace BackendPortal.DAL
         {
             ConnectionFunctions f = new ConnectionFunctions();
             f.AddParam("EdicionEventoID", EdicionEventoID);
-            EdicionEvento edicionEvento = f.Select<EdicionEvento>("SP_Backend_Evento_GetEdicionEventoByID", null).FirstOrDefault();
-            return edicionEvento;
+            return f.Select<EdicionEvento>("SP_Backend_Evento_GetEdicionEventoByID", null).FirstOrDefault();
         }
 
         /// <summary>
@@ -222,8 +216,7 @@ namespace BackendPortal.DAL
         public static IList<Basic> GetSpeakers()
         {
             ConnectionFunctions f = new ConnectionFunctions();
-            IList<Basic> eventos = f.Select<Basic>("SP_Backend_Profesional_GetSpeakersCombo", null);
-            return eventos;
+            return f.Select<Basic>("SP_Backend_Profesional_GetSpeakersCombo", null);
         }
 
         /// <summary>
@@ -269,8 +262,7 @@ namespace BackendPortal.DAL
         {
             ConnectionFunctions f = new ConnectionFunctions();
             f.AddParam("IdEdicionEvento", IdEdicionEvento);
-            AdjuntoEventoDTO adjunto = f.Select<AdjuntoEventoDTO>("SP_Backend_Evento_GetAdjuntoEvento", null).FirstOrDefault();
-            return adjunto;
+            return f.Select<AdjuntoEventoDTO>("SP_Backend_Evento_GetAdjuntoEvento", null).FirstOrDefault();
         }
 
         public static int UpdateNombreFileVideoEvento(int IdEdicionEvento, string NombreVideo)
@@ -294,8 +286,7 @@ namespace BackendPortal.DAL
         public static List<EventoContenidoOrigen> ObtenerContenidosOrigen()
         {
             ConnectionFunctions f = new ConnectionFunctions();
-            List<EventoContenidoOrigen> contenidosOrigen = f.Select<EventoContenidoOrigen>("SP_Backend_Evento_GetContenidoOrigen", null).ToList();
-            return contenidosOrigen;
+            return f.Select<EventoContenidoOrigen>("SP_Backend_Evento_GetContenidoOrigen", null).ToList();
         }
 
         /// <summary>
@@ -316,8 +307,7 @@ namespace BackendPortal.DAL
         {
             ConnectionFunctions f = new ConnectionFunctions();
             f.AddParam("Id", idEventoEdicion);
-            List<EventoContenidoDTO> contenidos = f.Select<EventoContenidoDTO>("SP_Backend_Evento_GetEventoContenidos", null).ToList();
-            return contenidos;
+            return f.Select<EventoContenidoDTO>("SP_Backend_Evento_GetEventoContenidos", null).ToList();
         }
 
         /// <summary>
@@ -338,26 +328,25 @@ namespace BackendPortal.DAL
         /// </summary>
         public static bool InsertarAgenda(EventoAgenda agenda)
         {
-            ConnectionFunctions sqlerr = new ConnectionFunctions();
-            sqlerr.AddParam("EdicionEvento_id", agenda.IdEdicionEvento);
-            sqlerr.AddParam("Fecha", agenda.Fecha);
-            sqlerr.AddParam("Hora", agenda.Hora);
-            sqlerr.AddParam("Titulo_es", agenda.TituloEs);
-            sqlerr.AddParam("Titulo_en", agenda.TituloEn);
-            sqlerr.AddParam("Contenido_es", agenda.ContenidoEs);
-            sqlerr.AddParam("Contenido_en", agenda.ContenidoEn);
-            sqlerr.AddParam("Idioma", agenda.Idioma);
-            sqlerr.AddParam("UsuarioAlta", agenda.UsuarioAlta);            
+            ConnectionFunctions f = new ConnectionFunctions();
+            f.AddParam("EdicionEvento_id", agenda.IdEdicionEvento);
+            f.AddParam("Fecha", agenda.Fecha);
+            f.AddParam("Hora", agenda.Hora);
+            f.AddParam("Titulo_es", agenda.TituloEs);
+            f.AddParam("Titulo_en", agenda.TituloEn);
+            f.AddParam("Contenido_es", agenda.ContenidoEs);
+            f.AddParam("Contenido_en", agenda.ContenidoEn);
+            f.AddParam("Idioma", agenda.Idioma);
+            f.AddParam("UsuarioAlta", agenda.UsuarioAlta);            
 
-            return sqlerr.Insert("SP_Backend_Evento_AltaAgenda", null);
+            return f.Insert("SP_Backend_Evento_AltaAgenda", null);
         }
 
         public static List<EventoAgenda> ObtenerAgendas(int idEdicionEvento)
         {
             ConnectionFunctions f = new ConnectionFunctions();
             f.AddParam("IdEdicionEvento", idEdicionEvento);
-            List<EventoAgenda> agendas = f.Select<EventoAgenda>("SP_Backend_Evento_ObtenerAgendas", null).ToList();
-            return agendas;
+            return f.Select<EventoAgenda>("SP_Backend_Evento_ObtenerAgendas", null).ToList();
         }
 
         public static int BorrarAgenda(int idAgenda, string usuarioEdicion)
@@ -372,8 +361,7 @@ namespace BackendPortal.DAL
         {
             ConnectionFunctions f = new ConnectionFunctions();
             f.AddParam("IdAgenda", idAgenda);
-            EventoAgenda agenda = f.Select<EventoAgenda>("SP_Backend_Evento_ObtenerAgendaByID", null).FirstOrDefault();
-            return agenda;
+            return f.Select<EventoAgenda>("SP_Backend_Evento_ObtenerAgendaByID", null).FirstOrDefault();
         }
 
         /// <summary>
@@ -397,44 +385,40 @@ namespace BackendPortal.DAL
         }
 
         /// <summary>
-        /// Every read casts the DTO to EventoContenidoExtra. That cast throws InvalidCastException
-        /// unless the runtime object is, or derives from, EventoContenidoExtra.
+        /// Inserts an extra content of an edition; the DTO's PictureUpload is not sent.
         /// </summary>
         public static int InsertarContenidoExtra(EventoContenidoExtraDTO contenido)
         {
 
             ConnectionFunctions f = new ConnectionFunctions();
 
-            f.AddParam("EdicionEvento_id", ((EventoContenidoExtra)contenido).EdicionEvento_id);
-            f.AddParam("TipoContenido", ((EventoContenidoExtra)contenido).TipoContenido);
-            f.AddParam("UrlVideo", ((EventoContenidoExtra)contenido).UrlVideo);
-            f.AddParam("ArchivoImagen", ((EventoContenidoExtra)contenido).ArchivoImagen);
-            f.AddParam("NombreArchivoImagen", ((EventoContenidoExtra)contenido).NombreArchivoImagen);
-            f.AddParam("UsuarioAlta", ((EventoContenidoExtra)contenido).UsuarioAlta);
+            f.AddParam("EdicionEvento_id", contenido.EdicionEvento_id);
+            f.AddParam("TipoContenido", contenido.TipoContenido);
+            f.AddParam("UrlVideo", contenido.UrlVideo);
+            f.AddParam("ArchivoImagen", contenido.ArchivoImagen);
+            f.AddParam("NombreArchivoImagen", contenido.NombreArchivoImagen);
+            f.AddParam("UsuarioAlta", contenido.UsuarioAlta);
             f.AddParam("RetParam", 0, ParameterDirection.Output);
 
             f.Insert("SP_Backend_Evento_InsertContenidoExtra", null);
             // Returns the integer the procedure writes to RetParam.
-            int retValue = (int)f.ReturnValue;
-            return retValue;
+            return (int)f.ReturnValue;
         }
 
         public static List<EventoContenidoExtra> ObtenerContenidoExtra(int idEventoEdicion)
         {
             ConnectionFunctions f = new ConnectionFunctions();
             f.AddParam("EdicionEvento_id", idEventoEdicion);
-            List<EventoContenidoExtra> contenidosExtra = f.Select<EventoContenidoExtra>("SP_Backend_Evento_GetContenidoExtra", null).ToList();
-            return contenidosExtra;
+            return f.Select<EventoContenidoExtra>("SP_Backend_Evento_GetContenidoExtra", null).ToList();
         }
 
         /// <summary>
-        /// Despite its name, the first argument is bound to IdContenidoExtra, so callers must pass
-        /// the extra-content id, not an edition id.
+        /// Stores the renamed image file name of one extra content, selected by its own id.
         /// </summary>
-        public static int NormalizarContenidoExtra(int IdEdicionEvento, string NamePicture)
+        public static int NormalizarContenidoExtra(int idContenidoExtra, string NamePicture)
         {
             ConnectionFunctions f = new ConnectionFunctions();
-            f.AddParam("IdContenidoExtra", IdEdicionEvento);
+            f.AddParam("IdContenidoExtra", idContenidoExtra);
             f.AddParam("ArchivoImagen", NamePicture);
             return f.Update("SP_Backend_Evento_NormalizarContenidoExtra", null);
         }

@@ -18,7 +18,7 @@ namespace BackendPortal.DAL
         {
             ConnectionFunctions Cnn = new ConnectionFunctions();
             Cnn.AddParam("login", login, ParameterDirection.Input);
-            return Cnn.Select<Persona>("SP_GetPersonaByIniciales", (IList<DbParameter>)null).FirstOrDefault();
+            return Cnn.Select<Persona>("SP_GetPersonaByIniciales", null).FirstOrDefault();
         }
         /// <summary>
         /// Credentials are valid only when the procedure's scalar result is exactly 1. Any other
@@ -29,7 +29,7 @@ namespace BackendPortal.DAL
             ConnectionFunctions Cnn = new ConnectionFunctions();
             Cnn.AddParam("Usuario", usuario, ParameterDirection.Input);
             Cnn.AddParam("Clave", contrasena, ParameterDirection.Input);
-            return Cnn.SelectEscalar<int>("SP_Backend_Usuario_ComprobarCredenciales", (IList<DbParameter>)null) == 1;
+            return Cnn.SelectEscalar<int>("SP_Backend_Usuario_ComprobarCredenciales", null) == 1;
         }
     }
 }

@@ -3,7 +3,7 @@ using SQLDBConnection;
 namespace BackendPortal.DAL
 {
     /// <summary>
-    /// The class name differs from its file name; code refers to InsightsDAL.
+    /// Normalizes a publication of any type through one stored procedure.
     /// </summary>
     public class InsightsDAL
     {

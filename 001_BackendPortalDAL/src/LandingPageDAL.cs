@@ -23,7 +23,7 @@ namespace BackendPortal.DAL
             ConnectionFunctions Cnn = new ConnectionFunctions();
             
             
-            return Cnn.Select<LandingPageDTO>("SP_Backend_LandingPage_GetLandingPages", (IList<DbParameter>)null);
+            return Cnn.Select<LandingPageDTO>("SP_Backend_LandingPage_GetLandingPages", null);
         }
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace BackendPortal.DAL
             ConnectionFunctions Cnn = new ConnectionFunctions();
             Cnn.AddParam("IdLanding", IdLanding, ParameterDirection.Input);
 
-            return Cnn.Select<LandingPage>("SP_Backend_LandingPage_GetLandingPageByID", (IList<DbParameter>)null).FirstOrDefault();
+            return Cnn.Select<LandingPage>("SP_Backend_LandingPage_GetLandingPageByID", null).FirstOrDefault();
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace BackendPortal.DAL
             // Must be declared as an output before Insert so that ReturnValue can be read
             // afterwards.
             Cnn.AddParam("RetParam", 0, ParameterDirection.Output);
-            Cnn.Insert("SP_Backend_LandingPage_Insert", (IList<DbParameter>)null);
+            Cnn.Insert("SP_Backend_LandingPage_Insert", null);
 
             return (int)Cnn.ReturnValue;
         }
@@ -91,7 +91,7 @@ namespace BackendPortal.DAL
             Cnn.AddParam("Id", idLanding.Value, ParameterDirection.Input);
             Cnn.AddParam("TipoContenido", "Dossier", ParameterDirection.Input);
 
-            return Cnn.Update("SP_Backend_Contenido_FijarContenidoAPP", (IList<DbParameter>)null);
+            return Cnn.Update("SP_Backend_Contenido_FijarContenidoAPP", null);
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace BackendPortal.DAL
             Cnn.AddParam("IdLanding", IdLanding, ParameterDirection.Input);
             Cnn.AddParam("PictureName", NewLink, ParameterDirection.Input);
 
-            return Cnn.Update("SP_Backend_LandingPage_UpdateLinkPicture", (IList<DbParameter>)null);
+            return Cnn.Update("SP_Backend_LandingPage_UpdateLinkPicture", null);
         }
 
         /// <summary>
@@ -116,7 +116,7 @@ namespace BackendPortal.DAL
             Cnn.AddParam("AdjuntoName", NewLink, ParameterDirection.Input);
             Cnn.AddParam("Idioma", idioma, ParameterDirection.Input);
 
-            return Cnn.Update("SP_Backend_LandingPage_UpdateLinkAdjunto", (IList<DbParameter>)null);
+            return Cnn.Update("SP_Backend_LandingPage_UpdateLinkAdjunto", null);
         }
 
 
@@ -154,7 +154,7 @@ namespace BackendPortal.DAL
             Cnn.AddParam("FormId_es", landing.FormID_es, ParameterDirection.Input);
             Cnn.AddParam("FormId_en", landing.FormID_en, ParameterDirection.Input);
             
-            return Cnn.Update("SP_Backend_LandingPage_Update", (IList<DbParameter>)null); ;
+            return Cnn.Update("SP_Backend_LandingPage_Update", null); ;
         }
 
         /// <summary>
@@ -167,7 +167,7 @@ namespace BackendPortal.DAL
             Cnn.AddParam("IdLanding", IdLanding, ParameterDirection.Input);
             Cnn.AddParam("Visible", Visible, ParameterDirection.Input);
 
-            return Cnn.Update("SP_Backend_LandingPage_UpdateVisible", (IList<DbParameter>)null);
+            return Cnn.Update("SP_Backend_LandingPage_UpdateVisible", null);
         }
 
         /// <summary>
@@ -179,7 +179,7 @@ namespace BackendPortal.DAL
             Cnn.AddParam("IdLanding", IdLanding, ParameterDirection.Input);
             Cnn.AddParam("UserId", UserId, ParameterDirection.Input);
 
-            return Cnn.Update("SP_Backend_LandingPage_Delete", (IList<DbParameter>)null); ;
+            return Cnn.Update("SP_Backend_LandingPage_Delete", null); ;
         }
         /// <summary>
         /// Returns the campaigns as Basic items for a combo box.
@@ -189,7 +189,7 @@ namespace BackendPortal.DAL
             ConnectionFunctions Cnn = new ConnectionFunctions();
 
 
-            return Cnn.Select<Basic>("SP_Backend_LandingPage_GetCampaniasCombo", (IList<DbParameter>)null);
+            return Cnn.Select<Basic>("SP_Backend_LandingPage_GetCampaniasCombo", null);
         }
 
         /// <summary>
@@ -201,7 +201,7 @@ namespace BackendPortal.DAL
             Cnn.AddParam("TituloCampania", TxtCampania, ParameterDirection.Input);
 
             Cnn.AddParam("RetParam", 0, ParameterDirection.Output);
-            Cnn.Insert("SP_Backend_LandingPage_InsertCampania", (IList<DbParameter>)null);
+            Cnn.Insert("SP_Backend_LandingPage_InsertCampania", null);
 
             return (int)Cnn.ReturnValue;
         }

@@ -30,8 +30,7 @@ namespace BackendPortal.DAL
             cf.AddParam("State", state, System.Data.ParameterDirection.Input);
             // Returns whatever Update reports for the procedure, so callers should not assume it
             // is a row count.
-            int result = cf.Update("SP_Backend_Newsletters_SetVisible");
-            return result;
+            return cf.Update("SP_Backend_Newsletters_SetVisible");
         }
 
         public static NewslettersAltaDTO GetNewsletterById(int id)
@@ -59,9 +58,7 @@ namespace BackendPortal.DAL
 
             cf.AddParam("Id", id, System.Data.ParameterDirection.Input);
 
-            int result = cf.Update("SP_Backend_Newsletters_DeleteById");
-
-            return result;
+            return cf.Update("SP_Backend_Newsletters_DeleteById");
         }
 
         public static int CreateNewsletter(NewslettersAltaDTO n)
@@ -90,8 +87,7 @@ namespace BackendPortal.DAL
             SQLDBConnection.ConnectionFunctions cf = new SQLDBConnection.ConnectionFunctions();
             cf.AddParam("Id", Id, System.Data.ParameterDirection.Input);
             cf.AddParam("newName", newName, System.Data.ParameterDirection.Input);
-            int result = cf.Update("SP_Backend_Newsletters_SetImageName");
-            return result;
+            return cf.Update("SP_Backend_Newsletters_SetImageName");
         }
 
     }

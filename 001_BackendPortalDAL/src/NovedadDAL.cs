@@ -158,7 +158,8 @@ namespace BackendPortal.DAL
         }
 
         /// <summary>
-        /// Unlike insert, the date is sent as it is on the DTO without parsing.
+        /// Unlike the import in InsertNovedades, the date is sent as it is on the DTO without
+        /// parsing.
         /// </summary>
         public static int UpdateNovedad(NovedadDTO novedad)
         {

@@ -24,8 +24,7 @@ namespace BackendPortal.DAL
             // A fresh instance per call keeps the parameter list empty; reusing one would send
             // earlier parameters to the next procedure.
             var connFunctions = new ConnectionFunctions();
-            var podcast = connFunctions.Select<PodcastDTO>("SP_Backend_Podcast_Get");
-            return podcast;
+            return connFunctions.Select<PodcastDTO>("SP_Backend_Podcast_Get");
         }
 
         /// <summary>
@@ -39,8 +38,7 @@ namespace BackendPortal.DAL
             // a missing podcast.
             var connFunctions = new ConnectionFunctions();
             connFunctions.AddParam("Id", id);
-            var podcast = connFunctions.Select<PodcastDTO>("SP_Backend_Podcast_GetById");
-            return podcast.FirstOrDefault();
+            return connFunctions.Select<PodcastDTO>("SP_Backend_Podcast_GetById").FirstOrDefault();
         }
 
         /// <summary>
@@ -68,8 +66,7 @@ namespace BackendPortal.DAL
             connFunctions.AddParam("RetParam", 0, System.Data.ParameterDirection.Output);
             // The new podcast id is read from the first column of the first row the procedure
             // returns, so the procedure must end by selecting it.
-            var idPodcast = connFunctions.SelectEscalar<int>("SP_Backend_Podcast_Insert");
-            return idPodcast;
+            return connFunctions.SelectEscalar<int>("SP_Backend_Podcast_Insert");
         }
 
         /// <summary>
@@ -85,8 +82,7 @@ namespace BackendPortal.DAL
             var connFunctions = new ConnectionFunctions();
             connFunctions.AddParam("PodcastID", idPodcast);
             connFunctions.AddParam("Picture", nuevoNombre);
-            var rows = connFunctions.Update("SP_Backend_Podcast_Picture_Normalizar");
-            return rows;
+            return connFunctions.Update("SP_Backend_Podcast_Picture_Normalizar");
         }
 
         /// <summary>
@@ -180,8 +176,7 @@ namespace BackendPortal.DAL
             connFunctions.AddParam("RetParam", 0, System.Data.ParameterDirection.Output);
 
             // As with the podcast insert, the new episode id is the procedure's scalar result.
-            var idEpisodio = connFunctions.SelectEscalar<int>("SP_Backend_Episodio_Insert");
-            return idEpisodio;
+            return connFunctions.SelectEscalar<int>("SP_Backend_Episodio_Insert");
         }
 
         public static List<EpisodioPodcastDTO> ObtenerEpisodios(int idPodcast)
@@ -238,8 +233,7 @@ namespace BackendPortal.DAL
             var connFunctions = new ConnectionFunctions();
             connFunctions.AddParam("IdEpisodio", idEpisodio);
             // Number of affected rows; 0 means no episode had that id.
-            var rows = connFunctions.Update("SP_Backend_Episodio_Eliminar");
-            return rows;
+            return connFunctions.Update("SP_Backend_Episodio_Eliminar");
         }
 
         /// <summary>
@@ -255,8 +249,7 @@ namespace BackendPortal.DAL
             // it must match the name this procedure expects.
             connFunctions.AddParam("EpisodioID", idEpisodio);
             connFunctions.AddParam("Picture", nuevoNombre);
-            var rows = connFunctions.Update("SP_Backend_Episodio_Picture_Normalizar");
-            return rows;
+            return connFunctions.Update("SP_Backend_Episodio_Picture_Normalizar");
         }
 
         #endregion

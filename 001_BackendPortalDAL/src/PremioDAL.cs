@@ -26,9 +26,7 @@ namespace BackendPortal.DAL
             connFunctions.AddParam("fechaHasta", q.FechaHasta);
             connFunctions.AddParam("diversidad", q.Diversidad);
 
-            var premios = connFunctions.Select<PremioGrillaDTO>("SP_Backend_Premios_Get");
-
-            return premios;
+            return connFunctions.Select<PremioGrillaDTO>("SP_Backend_Premios_Get");
         }
 
         public static int EliminarPremioById(int id, string UserID)
@@ -40,9 +38,7 @@ namespace BackendPortal.DAL
             // award.
             connFunctions.AddParam("user", UserID);
 
-            int rows = connFunctions.Update("SP_Backend_Premios_EliminarPremioById");
-
-            return rows;
+            return connFunctions.Update("SP_Backend_Premios_EliminarPremioById");
         }
 
         public static int SetVisible(int id, int state)
@@ -53,9 +49,7 @@ namespace BackendPortal.DAL
             // state is an int, not a bool, so the procedure decides which values mean visible.
             connFunctions.AddParam("state", state);
 
-            int rows = connFunctions.Update("SP_Backend_Premios_SetVisible");
-
-            return rows;
+            return connFunctions.Update("SP_Backend_Premios_SetVisible");
         }
 
         #endregion
@@ -65,17 +59,13 @@ namespace BackendPortal.DAL
         public static IList<Basic> LlenarComboAreas()
         {
             var connFunctions = new ConnectionFunctions();
-            var listaAreas = connFunctions.Select<Basic>("SP_Backend_Premio_GetAreas");
-
-            return listaAreas;
+            return connFunctions.Select<Basic>("SP_Backend_Premio_GetAreas");
         }
 
         public static IList<Basic> LlenarComboFechas()
         {
             var connFunctions = new ConnectionFunctions();
-            var listaFechas = connFunctions.Select<Basic>("SP_Backend_Premio_GetFechas");
-
-            return listaFechas;
+            return connFunctions.Select<Basic>("SP_Backend_Premio_GetFechas");
         }
 
         public static PremioAltaDTO GetPremioById(int? id)
@@ -84,9 +74,8 @@ namespace BackendPortal.DAL
             // A null id is passed through to the procedure; the result is null when no award
             // matches.
             connFunctions.AddParam("id", id);
-            var result = connFunctions.Select<PremioAltaDTO>("SP_Backend_Premio_GetPremioById")
+            return connFunctions.Select<PremioAltaDTO>("SP_Backend_Premio_GetPremioById")
                 .FirstOrDefault();
-            return result;
         }
 
         #endregion
@@ -98,17 +87,13 @@ namespace BackendPortal.DAL
             var connFunctions = new ConnectionFunctions();
             // The whole DTO is handed to ConnectionFunctions, which builds the parameters from it,
             // so DTO property names must match the procedure's parameters.
-            int result = connFunctions.Update<PremioAltaDTO>("SP_Backend_Premio_UpdatePremio", p);
-
-            return result;
+            return connFunctions.Update<PremioAltaDTO>("SP_Backend_Premio_UpdatePremio", p);
         }
 
         public static int Insert(PremioAltaDTO p)
         {
             var connFunctions = new ConnectionFunctions();
-            int result = connFunctions.Insert<PremioAltaDTO>("SP_Backend_Premio_InsertPremio", p);
-
-            return result;
+            return connFunctions.Insert<PremioAltaDTO>("SP_Backend_Premio_InsertPremio", p);
         }
         #endregion
 
@@ -117,8 +102,7 @@ namespace BackendPortal.DAL
             var connFunctions = new ConnectionFunctions();
             connFunctions.AddParam("id", id);
             connFunctions.AddParam("newName", newName);
-            int rows = connFunctions.Update("SP_Backend_Premio_UpdatePremioImagen");
-            return rows;
+            return connFunctions.Update("SP_Backend_Premio_UpdatePremioImagen");
         }
 
         /// <summary>
@@ -132,8 +116,7 @@ namespace BackendPortal.DAL
             connFunctions.AddParam("Areas", q.Areas);
             connFunctions.AddParam("FechaDesde", q.FechaDesde);
             connFunctions.AddParam("FechaHasta", q.FechaHasta);
-            var datatable = connFunctions.SelectQuery("SP_Backend_Premios_ExportacionCompleta_Get");
-            return datatable;
+            return connFunctions.SelectQuery("SP_Backend_Premios_ExportacionCompleta_Get");
         }
     }
 }

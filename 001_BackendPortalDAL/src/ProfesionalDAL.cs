@@ -34,8 +34,7 @@ namespace BackendPortal.DAL
         public static IList<Basic> ObtenerIdiomas()
         {
             var connFunctions = new ConnectionFunctions();
-            var idiomas = connFunctions.Select<Basic>("SP_Backend_Profesional_ComboIdiomas_Get");
-            return idiomas;
+            return connFunctions.Select<Basic>("SP_Backend_Profesional_ComboIdiomas_Get");
         }
 
         /// <summary>
@@ -56,8 +55,7 @@ namespace BackendPortal.DAL
         public static IList<Basic> ObtenerProfesionales()
         {
             var connFunctions = new ConnectionFunctions();
-            var profesionales = connFunctions.Select<Basic>("SP_Backend_Profesional_ComboProfesionales_Get");
-            return profesionales;
+            return connFunctions.Select<Basic>("SP_Backend_Profesional_ComboProfesionales_Get");
         }
 
         /// <summary>
@@ -135,8 +133,7 @@ namespace BackendPortal.DAL
             connFunctions.AddParam("Cargo", profesional.Cargo);
             connFunctions.AddParam("Empresa", profesional.Empresa);
             connFunctions.AddParam("LinkPersonal", profesional.LinkPersonal);
-            var rows = connFunctions.Update("SP_Backend_Profesional_Update");
-            return rows;
+            return connFunctions.Update("SP_Backend_Profesional_Update");
         }
 
         /// <summary>
@@ -150,8 +147,7 @@ namespace BackendPortal.DAL
             var connFunctions = new ConnectionFunctions();
             connFunctions.AddParam("ProfesionalID", idProfesional);
             connFunctions.AddParam("Picture", nuevoNombre);
-            var rows = connFunctions.Update("SP_Backend_Profesional_Picture_Normalizar");
-            return rows;
+            return connFunctions.Update("SP_Backend_Profesional_Picture_Normalizar");
         }
         
         /// <summary>
@@ -165,8 +161,7 @@ namespace BackendPortal.DAL
             var connFunctions = new ConnectionFunctions();
             connFunctions.AddParam("ProfesionalID", idProfesional);
             connFunctions.AddParam("VCard", nuevoNombre);
-            var rows = connFunctions.Update("SP_Backend_Profesional_VCard_Normalizar");
-            return rows;
+            return connFunctions.Update("SP_Backend_Profesional_VCard_Normalizar");
         }
 
         /// <summary>
@@ -181,8 +176,7 @@ namespace BackendPortal.DAL
             connFunctions.AddParam("ProfesionalID", idProfesional);
             // habilitado is an int, so the procedure sets which values mean enabled.
             connFunctions.AddParam("Habilitado", habilitado);
-            var rows = connFunctions.Update("SP_Backend_Profesional_Habilitar");
-            return rows;
+            return connFunctions.Update("SP_Backend_Profesional_Habilitar");
         }
 
         /// <summary>
@@ -195,8 +189,7 @@ namespace BackendPortal.DAL
             var connFunctions = new ConnectionFunctions();
             connFunctions.AddParam("ProfesionalID", idProfesional);
             // Returns null when no professional has that id.
-            var profesional = connFunctions.Select<ProfesionalDTO>("SP_Backend_Profesional_GetByID");
-            return profesional.FirstOrDefault();
+            return connFunctions.Select<ProfesionalDTO>("SP_Backend_Profesional_GetByID").FirstOrDefault();
         }
 
         /// <summary>
@@ -206,8 +199,7 @@ namespace BackendPortal.DAL
         public static IList<Basic> GetSpeakers()
         {
             var connFunctions = new ConnectionFunctions();
-            var speakers = connFunctions.Select<Basic>("SP_Backend_Profesional_GetSpeakersCombo");
-            return speakers;
+            return connFunctions.Select<Basic>("SP_Backend_Profesional_GetSpeakersCombo");
         }
 
     }

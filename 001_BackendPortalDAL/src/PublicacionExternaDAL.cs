@@ -59,8 +59,7 @@ namespace BackendPortal.DAL
         }
 
         /// <summary>
-        /// Returns the procedure's return value, not the RetParam output, so the new id depends on
-        /// what the procedure returns.
+        /// Returns the value the procedure writes to the RetParam output, read through ReturnValue.
         /// </summary>
         public static int InsertPublicacionExterna(PublicacionExternaDTO PublicacionExterna)
         {
@@ -77,8 +76,7 @@ namespace BackendPortal.DAL
             CF.AddParam("Title_en", PublicacionExterna.title_en, ParameterDirection.Input);
             CF.AddParam("Title_es", PublicacionExterna.title_es, ParameterDirection.Input);
             CF.AddParam("UsuarioAlta", PublicacionExterna.UsuarioAlta, ParameterDirection.Input);
-            // The procedure declares this output, so it has to be supplied even though its value
-            // is never read here.
+            // The procedure declares this output; its value is read back through ReturnValue.
             CF.AddParam("RetParam", 0, ParameterDirection.Output);
 
             CF.Insert("SP_Backend_PublicacionExterna_Insert", null);

@@ -108,9 +108,9 @@ namespace BackendPortal.DAL
             oCn.AddParam("Diversidad", r.Diversidad, ParameterDirection.Input);
             oCn.AddParam("RetParam", 0, ParameterDirection.Output);
 
-            // The value comes from ReturnValue, not IdentityValue, and the "RetParam" output
-            // declared above is never read here. The (int) cast unboxes, so it throws if
-            // ReturnValue is null or not a boxed int.
+            // The value comes from ReturnValue (the "RetParam" output declared above), not
+            // IdentityValue. The (int) cast unboxes, so it throws if ReturnValue is null or not a
+            // boxed int.
             oCn.Insert(@"SP_Backend_Rankings_InsertRanking");
 
             return (int)oCn.ReturnValue;

@@ -43,8 +43,8 @@ namespace BackendPortal.DAL
             CF.AddParam("Header_en", slide.header_en, ParameterDirection.Input);
             CF.AddParam("UsuarioAlta", slide.UsuarioAlta, ParameterDirection.Input);
 
-            // Declared for the procedure's signature; the method returns ReturnValue, not this
-            // output.
+            // Declared for the procedure's signature; the method returns its value through
+            // ReturnValue.
             CF.AddParam("RetParam", 0, ParameterDirection.Output);
 
             CF.Insert("SP_Backend_Slide_Insert", null);

@@ -15,13 +15,12 @@ namespace BackendPortal.DAL
     public class TordevikNewsDAL
     {
         /// <summary>
-        /// Despite its name, idProfesional is sent as the "id" of the newsletter issue; habilitado
-        /// is passed through as an int flag.
+        /// id is the newsletter issue's id; habilitado is passed through as an int flag.
         /// </summary>
-        public static int HabilitarTordevikNews(Int32 idProfesional, int habilitado)
+        public static int HabilitarTordevikNews(Int32 id, int habilitado)
         {
             ConnectionFunctions CF = new ConnectionFunctions();
-            CF.AddParam("id", idProfesional, ParameterDirection.Input);
+            CF.AddParam("id", id, ParameterDirection.Input);
             CF.AddParam("Habilitado", habilitado, ParameterDirection.Input);
 
             return CF.Update("SP_Backend_TordevikNews_Habilitar", null);

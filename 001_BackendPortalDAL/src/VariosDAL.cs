@@ -14,11 +14,11 @@ namespace BackendPortal.DAL
         /// <summary>
         /// Método para eliminar el registro por ID
         /// </summary>
-        public static int Eliminar(int id, string VariosEdicion)
+        public static int Eliminar(int id, string usuarioEdicion)
         {
             ConnectionFunctions oCn = new ConnectionFunctions();
             oCn.AddParam("id", id, System.Data.ParameterDirection.Input);
-            oCn.AddParam("UsuarioEdicion", VariosEdicion, System.Data.ParameterDirection.Input);
+            oCn.AddParam("UsuarioEdicion", usuarioEdicion, System.Data.ParameterDirection.Input);
 
             return oCn.Update(@"SP_Backend_Varios_DeleteByID");
         }
