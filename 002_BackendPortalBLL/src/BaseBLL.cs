@@ -81,7 +81,8 @@ namespace BackendPortal.BLL
                                                                             Alias<TOrigen, TDestino> iAlias = null) where TOrigen : new()
                                                                                                     where TDestino : new()
         {
-            // An instance is created only to read attributes, which is why both types need new().
+            // An instance is created only to read attributes, which is why TOrigen needs new();
+            // TDestino needs it for BaseDAL.GetEntity.
             TOrigen entity = new TOrigen();
             string select = "Select ";
             string listadoColumnas = string.Empty;
@@ -238,8 +239,8 @@ namespace BackendPortal.BLL
                .FirstOrDefault() as TableAttribute;
 
             // For a Func<T, object> lambda, a bool body is wrapped in a Convert node, so the
-            // comparison lies in its Operand. A body without that wrapper, such as a bare bool
-            // member, is rejected.
+            // comparison lies in its Operand. A body that is not such a wrapped comparison, such as
+            // a bare bool member, is rejected.
             UnaryExpression unaryExpression = condiciones.Body as UnaryExpression;
             if (unaryExpression == null)
             {
@@ -290,12 +291,12 @@ namespace BackendPortal.BLL
                     valor = GetValue(expr.Right);
                 }
 
-                PropertyInfo nombrePropiedad = ((expr.Left) as MemberExpression).Member as PropertyInfo;
+                PropertyInfo propiedad = ((expr.Left) as MemberExpression).Member as PropertyInfo;
 
-                ColumnAttribute NombreColumna = nombrePropiedad.GetCustomAttributes()
+                ColumnAttribute atributoColumna = propiedad.GetCustomAttributes()
                    .Where(atri => atri is ColumnAttribute)
                    .FirstOrDefault() as ColumnAttribute;
-                string nombreColumna = NombreColumna.Name ?? nombrePropiedad.Name;
+                string nombreColumna = atributoColumna.Name ?? propiedad.Name;
 
                 // NULL never equals a parameter, so it is compared with IS NULL.
                 if (valor == null)
@@ -312,7 +313,7 @@ namespace BackendPortal.BLL
                 parametro.Variable = "@" + nombreColumna + CantParametros;
                 parametro.Valor = valor;
                 // A nullable column binds as its underlying type.
-                parametro.Tipo = Nullable.GetUnderlyingType(nombrePropiedad.PropertyType) ?? nombrePropiedad.PropertyType;
+                parametro.Tipo = Nullable.GetUnderlyingType(propiedad.PropertyType) ?? propiedad.PropertyType;
                 iPar.Add(parametro);
 
                 resultado = parametro.NombreColumna + " = " + parametro.Variable;

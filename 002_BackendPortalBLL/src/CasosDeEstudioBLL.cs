@@ -28,9 +28,9 @@ namespace BackendPortal.BLL
             return CasosDeEstudioDAL.Eliminar(IdCaso, UserId);
         }
 
-        public static int Habilitar(int IdLanding, int Visible)
+        public static int Habilitar(int IdCaso, int Visible)
         {
-            return CasosDeEstudioDAL.Habilitar(IdLanding, Visible);
+            return CasosDeEstudioDAL.Habilitar(IdCaso, Visible);
         }
         public static int InsertCasoDeEstudio(CasoDeEstudio caso, string UserId)
         {

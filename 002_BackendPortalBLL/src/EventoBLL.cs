@@ -93,7 +93,7 @@ namespace BackendPortal.BLL
         }
 
         /// <summary>
-        /// This overload takes a bool, unlike the int visibility flags used for articles and case
+        /// This method takes a bool, unlike the int visibility flags used for articles and case
         /// studies.
         /// </summary>
         public static int HabilitarEdicionEvento(int IdEdicionEvento, bool Habilitado)
@@ -189,9 +189,9 @@ namespace BackendPortal.BLL
             return EventoDAL.ObtenerContenidoExtra(idEventoEdicion);
         }
 
-        public static int NormalizarContenidoExtra(int IdEdicionEvento, string NamePicture)
+        public static int NormalizarContenidoExtra(int idContenidoExtra, string NamePicture)
         {
-            return EventoDAL.NormalizarContenidoExtra(IdEdicionEvento, NamePicture);
+            return EventoDAL.NormalizarContenidoExtra(idContenidoExtra, NamePicture);
         }
 
         public static int BorrarContenidoExtra(int idContenidoExtra, string usuarioEdicion)

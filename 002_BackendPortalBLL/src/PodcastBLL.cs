@@ -77,11 +77,11 @@ namespace BackendPortal.BLL
             return PodcastDAL.EliminarEpisodio(idEpisodio);
         }
         /// <summary>
-        /// The parameter is named idPodcast, but it is passed to the episode picture call.
+        /// Passes the new picture file name for the given episode to the data layer.
         /// </summary>
-        public static int NormalizarEpisodioPicture(int idPodcast, string nuevoNombre)
+        public static int NormalizarEpisodioPicture(int idEpisodio, string nuevoNombre)
         {
-            return PodcastDAL.NormalizarEpisodioPicture(idPodcast, nuevoNombre);
+            return PodcastDAL.NormalizarEpisodioPicture(idEpisodio, nuevoNombre);
         }
        
         #endregion
