@@ -4,7 +4,7 @@ using System.Data.Linq.Mapping;
 namespace BackendPortal.Models
 {
     /// <summary>
-    /// Entidad Modo que representa la tabla serviciomodo de nuestra BD
+    /// Modelo del modal de importación (ModalImportar): qué se importa y con qué plantilla
     /// </summary>
     public class Modo
     {

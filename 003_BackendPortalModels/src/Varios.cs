@@ -4,7 +4,7 @@ using System.Data.Linq.Mapping;
 namespace BackendPortal.Models
 {
     /// <summary>
-    /// Base class for the website_sitemisc views. It holds only the id key.
+    /// Base class for the website_sitemisc views. It holds the id key and Activo.
     /// </summary>
     [Table(Name = "website_sitemisc")]
     [Serializable]

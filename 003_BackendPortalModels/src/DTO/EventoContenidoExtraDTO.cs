@@ -3,8 +3,7 @@ using System.Web;
 namespace BackendPortal.Models.DTO
 {
     /// <summary>
-    /// Extra content of an event edition plus the posted image. It must derive from
-    /// EventoContenidoExtra: EventoDAL casts it to that type.
+    /// Extra content of an event edition plus the posted image.
     /// </summary>
     public class EventoContenidoExtraDTO : EventoContenidoExtra
     {

@@ -7,8 +7,8 @@ using System.Web.Mvc;
 namespace BackendPortal.Models.DTO
 {
     /// <summary>
-    /// Form model for creating a ranking; the bilingual titles are required and capped at 100
-    /// characters, while the base class carries the columns shared with updates.
+    /// Form model for creating and editing a ranking; the bilingual titles are required and capped
+    /// at 100 characters, while the base class carries the columns shared with the grid row.
     /// </summary>
     public class RankingAltaDTO : RankingBasicDTO
     {
