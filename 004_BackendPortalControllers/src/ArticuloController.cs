@@ -314,7 +314,7 @@ namespace BackendPortal.Controllers
         {
             List<int> resoluciones = new List<int> { 300, 640, 1000 };
             int jpgQuality = 75;
-            int webpQuality = 0;
+            int height = 0;
             string formatoPorId = "Articulo_[id].[formato]";
             if (articulo.PictureUpload != null)
             {
@@ -337,7 +337,7 @@ namespace BackendPortal.Controllers
                             ConfigurationManager.AppSettings["DIR_REPOSITORIO"] + "Articulos\\" + filenameJPG.Insert(filenameJPG.LastIndexOf('.'), "_" + resolucion.ToString()),
                             jpgQuality,
                             resolucion,
-                            webpQuality
+                            height
                         )))
                     {
                         Danger(frmModal, "Error en el alta de la redimensión.");

@@ -816,11 +816,11 @@ namespace BackendPortal.Controllers
 
         public JsonResult LlenarJSONGrillaEntrevista(int idCV)
         {
-            IList<CVEntrevistaDTO> educaciones = new List<CVEntrevistaDTO>();
+            IList<CVEntrevistaDTO> entrevistas = new List<CVEntrevistaDTO>();
 
             try
             {
-                educaciones = CVBLL.GetEntrevistaByCVID(idCV);
+                entrevistas = CVBLL.GetEntrevistaByCVID(idCV);
             }
             catch (Exception ex)
             {
@@ -829,7 +829,7 @@ namespace BackendPortal.Controllers
                 Danger(frmModal, "Error al obtener las Entrevistas.");
             }
 
-            var jsonResult = Json(new { CVlist = educaciones.ToArray() }, JsonRequestBehavior.AllowGet);
+            var jsonResult = Json(new { CVlist = entrevistas.ToArray() }, JsonRequestBehavior.AllowGet);
             jsonResult.MaxJsonLength = int.MaxValue;
             return jsonResult;
         }

@@ -177,11 +177,11 @@ namespace BackendPortal.Controllers
                                 casoVM.Caso.Title_url = casoVM.Caso.Title_es;
                             }
                             casoVM.Caso.Slug = Tools.GenerarSlug(casoVM.Caso.Title_url);
-                            int a = CasosDeEstudioBLL.InsertCasoDeEstudio(casoVM.Caso, s.UserID);
-                            if (a > 0)
+                            int idCaso = CasosDeEstudioBLL.InsertCasoDeEstudio(casoVM.Caso, s.UserID);
+                            if (idCaso > 0)
                             {
-                            string path = (ConfigurationManager.AppSettings["DIR_CASOSESTUDIO"]) + a.ToString();
-                            casoVM.Caso.IdCaso = a;
+                            string path = (ConfigurationManager.AppSettings["DIR_CASOSESTUDIO"]) + idCaso.ToString();
+                            casoVM.Caso.IdCaso = idCaso;
                                 Directory.CreateDirectory(path);
                                 //Upload de imagenes.
                                 if (casoVM.Caso.PictureUpload != null)
@@ -284,7 +284,7 @@ namespace BackendPortal.Controllers
             {
                 List<int> resoluciones = new List<int> { 300, 640, 1000 };
                 int jpgQuality = 75;
-                int webpQuality = 0;
+                int height = 0;
                 string formatoPorId = "CasoDeEstudioImage_[id].[formato]";
                 if (caso.PictureUpload != null)
                 {
@@ -307,7 +307,7 @@ namespace BackendPortal.Controllers
                                 ConfigurationManager.AppSettings["DIR_CASOSESTUDIO"] +caso.IdCaso+ "\\" + filenameJPG.Insert(filenameJPG.LastIndexOf('.'), "_" + resolucion.ToString()),
                                 jpgQuality,
                                 resolucion,
-                                webpQuality
+                                height
                             )))
                         {
                             Danger(frmModal, "Error en el alta de la redimensión.");

@@ -231,7 +231,7 @@ namespace BackendPortal.Controllers
 
                             if (edicionVM.EdicionEvento.FijarApp == true)
                             {
-                                var result = EventoBLL.FijarEventoEnAPP(edicionVM.EdicionEvento.IdEdicionEvento);
+                                EventoBLL.FijarEventoEnAPP(edicionVM.EdicionEvento.IdEdicionEvento);
                             }
 
                             if (pictUpdate && imgFooterUpload && calendarioUpload && calendarioEnUpload && agendaUpload)
@@ -284,7 +284,7 @@ namespace BackendPortal.Controllers
                             {
                                 if (edicionVM.EdicionEvento.PictureFooter == null)
                                 {
-                                    var resNormalizar = EventoBLL.NormalizarPictureFooter(edicionVM.EdicionEvento.IdEdicionEvento.Value, null);
+                                    EventoBLL.NormalizarPictureFooter(edicionVM.EdicionEvento.IdEdicionEvento.Value, null);
                                 }
 
                                 imgFooterUpload = true;
@@ -298,7 +298,7 @@ namespace BackendPortal.Controllers
                             {
                                 if (edicionVM.EdicionEvento.StrCalendario == null)
                                 {
-                                    var resNormalizarArchivo = EventoBLL.UpdateNombreFileCalendario(null,
+                                    EventoBLL.UpdateNombreFileCalendario(null,
                                         edicionVM.EdicionEvento.IdEdicionEvento.Value);
                                 }
 
@@ -313,7 +313,7 @@ namespace BackendPortal.Controllers
                             {
                                 if (edicionVM.EdicionEvento.StrCalendarioEn == null)
                                 {
-                                    var resNormalizarArchivo = EventoBLL.UpdateNombreFileCalendarioEN(null,
+                                    EventoBLL.UpdateNombreFileCalendarioEN(null,
                                         edicionVM.EdicionEvento.IdEdicionEvento.Value);
                                 }
 
@@ -328,7 +328,7 @@ namespace BackendPortal.Controllers
                             {
                                 if (edicionVM.EdicionEvento.ArchivoAgendaPDF == null && string.IsNullOrWhiteSpace(edicionVM.EdicionEvento.ArchivoAgenda))
                                 {
-                                    var resNormalizarArchivo = EventoBLL.NormalizarNombreArchivoAgenda(null, edicionVM.EdicionEvento.IdEdicionEvento.Value);
+                                    EventoBLL.NormalizarNombreArchivoAgenda(null, edicionVM.EdicionEvento.IdEdicionEvento.Value);
                                 }
 
                                 agendaUpload = true;
@@ -336,7 +336,7 @@ namespace BackendPortal.Controllers
 
                             if (edicionVM.EdicionEvento.FijarApp == true)
                             {
-                                var result = EventoBLL.FijarEventoEnAPP(edicionVM.EdicionEvento.IdEdicionEvento);
+                                EventoBLL.FijarEventoEnAPP(edicionVM.EdicionEvento.IdEdicionEvento);
                             }
 
                             if (pictUpdate && imgFooterUpload && calendarioUpload && calendarioEnUpload && agendaUpload)
@@ -443,9 +443,9 @@ namespace BackendPortal.Controllers
         {
             try
             {
-                var vm = EventoBLL.DeleteVideo(IdEdicionEvento);
+                var rows = EventoBLL.DeleteVideo(IdEdicionEvento);
 
-                if (vm > 0)
+                if (rows > 0)
                 {
                     Success(BaseController.frmModal, msg: "Borrado exitoso.");
                     return Json(new { response = true });
@@ -661,7 +661,7 @@ namespace BackendPortal.Controllers
                     bool uploadResult;
                     if (contenido.EventoContenidoExtra.PictureUpload != null)
                     {
-                        uploadResult = ProcesarImagenlUpload(contenido.EventoContenidoExtra);
+                        uploadResult = ProcesarImagenContenidoExtraUpload(contenido.EventoContenidoExtra);
                     }
                     else
                     {
@@ -739,7 +739,7 @@ namespace BackendPortal.Controllers
         {
             var listWidth = new List<int>() { 300, 640, 1000 };
             var quality = 75;
-            int width = 0;
+            int height = 0;
             var pattern = "ImagenPrincipalEdicionEvento_[id].[formato]";
 
             if (edicion.PictureUpload != null)
@@ -754,15 +754,13 @@ namespace BackendPortal.Controllers
                     return false;
                 }
 
-                int newWidth;
-                foreach (int w in listWidth)
+                foreach (int newWidth in listWidth)
                 {
-                    newWidth = w;
-                    var path = ProcesarArchivoRedimension(new RedimensionData(ConfigurationManager.AppSettings["DIR_EVENTO"] + edicion.IdEdicionEvento + @"\" + newLink,
+                    var resized = ProcesarArchivoRedimension(new RedimensionData(ConfigurationManager.AppSettings["DIR_EVENTO"] + edicion.IdEdicionEvento + @"\" + newLink,
                         ConfigurationManager.AppSettings["DIR_EVENTO"] + edicion.IdEdicionEvento + @"\" + newLinkDestino.Insert(newLinkDestino.LastIndexOf('.'), "_" + newWidth.ToString()),
-                        quality, newWidth, width));
+                        quality, newWidth, height));
 
-                    if (!path)
+                    if (!resized)
                     {
                         Danger(BaseController.frmModal, msg: "Error en el alta de la redimensión.");
                         Tools.GrabarInfoLog("Error en el alta de la redimensión imagen principal. newlink: " + newLink
@@ -774,11 +772,11 @@ namespace BackendPortal.Controllers
             return true;
         }
         
-        private bool ProcesarImagenlUpload(EventoContenidoExtraDTO contenido)
+        private bool ProcesarImagenContenidoExtraUpload(EventoContenidoExtraDTO contenido)
         {
             var listWidth = new List<int>() { 300, 640, 1000 };
             var quality = 75;
-            int width = 0;
+            int height = 0;
             var pattern = "ContenidoExtra_[id].[formato]";
 
             if (contenido.PictureUpload != null)
@@ -793,15 +791,13 @@ namespace BackendPortal.Controllers
                     return false;
                 }
 
-                int newWidth;
-                foreach (int w in listWidth)
+                foreach (int newWidth in listWidth)
                 {
-                    newWidth = w;
-                    var path = ProcesarArchivoRedimension(new RedimensionData(ConfigurationManager.AppSettings["DIR_EVENTO"] + contenido.EdicionEvento_id.ToString() + @"\" + newLink,
+                    var resized = ProcesarArchivoRedimension(new RedimensionData(ConfigurationManager.AppSettings["DIR_EVENTO"] + contenido.EdicionEvento_id.ToString() + @"\" + newLink,
                         ConfigurationManager.AppSettings["DIR_EVENTO"] + contenido.EdicionEvento_id.ToString() + @"\" + newLinkDestino.Insert(newLinkDestino.LastIndexOf('.'), "_" + newWidth.ToString()),
-                        quality, newWidth, width));
+                        quality, newWidth, height));
 
-                    if (!path)
+                    if (!resized)
                     {
                         Danger(BaseController.frmModal, msg: "Error en el alta de la redimensión.");
                         Tools.GrabarInfoLog("Error en el alta de la redimensión contenido extra. newlink: " + newLink
@@ -817,7 +813,7 @@ namespace BackendPortal.Controllers
         {
             var listWidth = new List<int>() { 300, 640, 1000 };
             var quality = 75;
-            int width = 0;
+            int height = 0;
             var pattern = "ImagenFooterEdicionEvento_[id].[formato]";
 
             if (edicion.ImgFooter != null)
@@ -832,15 +828,13 @@ namespace BackendPortal.Controllers
                     return false;
                 }
 
-                int newWidth;
-                foreach (int w in listWidth)
+                foreach (int newWidth in listWidth)
                 {
-                    newWidth = w;
-                    var path = ProcesarArchivoRedimension(new RedimensionData(ConfigurationManager.AppSettings["DIR_EVENTO"] + edicion.IdEdicionEvento + @"\" + newLink,
+                    var resized = ProcesarArchivoRedimension(new RedimensionData(ConfigurationManager.AppSettings["DIR_EVENTO"] + edicion.IdEdicionEvento + @"\" + newLink,
                         ConfigurationManager.AppSettings["DIR_EVENTO"] + edicion.IdEdicionEvento + @"\" + newLinkDestino.Insert(newLinkDestino.LastIndexOf('.'), "_" + newWidth.ToString()),
-                        quality, newWidth, width));
+                        quality, newWidth, height));
 
-                    if (!path)
+                    if (!resized)
                     {
                         Danger(BaseController.frmModal, msg: "Error en el alta de la redimensión.");
                         Tools.GrabarInfoLog("Error en el alta de la redimensión footer. newlink: " + newLink

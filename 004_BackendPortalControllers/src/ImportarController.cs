@@ -320,8 +320,8 @@ namespace BackendPortal.Controllers
 
         void DeleteAllFilesByDirectory(string directoryPath)
         {
-            foreach (string numFile in Directory.EnumerateFiles(directoryPath))
-                System.IO.File.Delete(numFile);
+            foreach (string filePath in Directory.EnumerateFiles(directoryPath))
+                System.IO.File.Delete(filePath);
         }
 
         bool ProcesarArchivoUpload<T>(T obj) where T : UploadImage

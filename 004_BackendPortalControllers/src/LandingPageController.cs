@@ -373,23 +373,23 @@ namespace BackendPortal.Controllers
         {
             List<int> medidas = new List<int>() { 300, 640, 1000 };
             int calidad = 75;
-            int quality = 0;
+            int height = 0;
             string filename = "LandingPageImage_[id].[formato]";
 
             if (landing.PictureUpload != null)
             {
                 string image_name = SubirArchivo(landing.PictureUpload, landing.IdLanding.Value, filename, ConfigurationManager.AppSettings["DIR_LANDINGPAGE"]+ landing.IdLanding.ToString());
 
-                string extension = System.IO.Path.ChangeExtension(image_name, ".jpg");
+                string filenameJPG = System.IO.Path.ChangeExtension(image_name, ".jpg");
 
-                if (image_name != string.Empty && LandingPageBLL.NormalizarPicture(landing.IdLanding.Value, extension) > 0)
+                if (image_name != string.Empty && LandingPageBLL.NormalizarPicture(landing.IdLanding.Value, filenameJPG) > 0)
                 {
                     // Crear redimensión.
                     foreach (int medida in medidas)
                     {
                         string path = ConfigurationManager.AppSettings["DIR_LANDINGPAGE"] + landing.IdLanding.ToString() + "\\" + image_name;
                         string RutaNormalizada = ConfigurationManager.AppSettings["DIR_LANDINGPAGE"] + landing.IdLanding;
-                        if (!ProcesarArchivoRedimension(new RedimensionData(path, RutaNormalizada + "\\" + extension.Insert(extension.LastIndexOf('.'), "_" + medida.ToString()), calidad, medida, quality)))
+                        if (!ProcesarArchivoRedimension(new RedimensionData(path, RutaNormalizada + "\\" + filenameJPG.Insert(filenameJPG.LastIndexOf('.'), "_" + medida.ToString()), calidad, medida, height)))
                         {
                             Danger(frmModal, "Error en el alta de la redimensión.");
                             return false;

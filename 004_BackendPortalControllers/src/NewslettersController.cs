@@ -161,7 +161,7 @@ namespace BackendPortal.Controllers
         {
             int Calidad = 75;
             int Medida = 640;
-            int Quality = 0;
+            int Alto = 0;
             
             if (nLetter.ImageUpload != null)
             {
@@ -173,7 +173,7 @@ namespace BackendPortal.Controllers
                     return false;
                 }
                 
-                if (!ProcesarArchivoRedimension(new RedimensionData(imgRuta + image_name, imgRuta + image_name.Insert(image_name.LastIndexOf('.'), "_mini"), Calidad, Medida, Quality)))
+                if (!ProcesarArchivoRedimension(new RedimensionData(imgRuta + image_name, imgRuta + image_name.Insert(image_name.LastIndexOf('.'), "_mini"), Calidad, Medida, Alto)))
                 {
                     Danger(frmModal, "Error en el alta de la redimensión.");
                     return false;

@@ -228,7 +228,7 @@ namespace BackendPortal.Controllers
         {
             List<int> ladosJPG = new List<int> { 640, 1000 };
             int quality = 75;
-            int extraHeightWebP = 0;
+            int height = 0;
             string nombre_patron = "Novedad_[id].[formato]";
 
             if (novedad.ImagenUpload != null)
@@ -249,7 +249,7 @@ namespace BackendPortal.Controllers
                         $"{ConfigurationManager.AppSettings["DIR_REPOSITORIO"]}Novedades\\{archivoJPG.Insert(archivoJPG.LastIndexOf('.'), $"_{lado.ToString()}")}",
                         quality,
                         lado,
-                        extraHeightWebP
+                        height
                         )))
                     {
                         Danger(frmModal, "Error en el alta de la redimensión.");

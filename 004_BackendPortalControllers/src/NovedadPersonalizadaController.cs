@@ -202,7 +202,7 @@ namespace BackendPortal.Controllers
         {
             List<int> ladosJPG = new List<int> { 400, 850 };
             int quality = 75;
-            int extraHeightWebP = 0;
+            int height = 0;
             string nombre_patron = "NovedadPersonalizada_[id].[formato]";
 
             if (novedadPersonalizada.PictureUpload != null)
@@ -223,7 +223,7 @@ namespace BackendPortal.Controllers
                         $"{ConfigurationManager.AppSettings["DIR_REPOSITORIO"]}NovedadPersonalizada\\{archivoJPG.Insert(archivoJPG.LastIndexOf('.'), $"_{lado.ToString()}")}",
                         quality,
                         lado,
-                        extraHeightWebP
+                        height
                         )))
                     {
                         Danger(frmModal, "Error en el alta de la redimensión.");

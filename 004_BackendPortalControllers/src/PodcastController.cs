@@ -312,7 +312,7 @@ namespace BackendPortal.Controllers
         {
             List<int> Redimensiones = new List<int> { 300, 640, 1000 };
             int calid = 75; //calidad: predeterminada 
-            int srcEx = 0;
+            int height = 0;
             // "[id]" is replaced with the podcast id when the file is stored, so the id must
             // already be known when this runs.
             string NameFormat = "Podcast_[id].jpg";
@@ -338,7 +338,7 @@ namespace BackendPortal.Controllers
                     // Each copy is named from the normalized name with the width inserted before
                     // the extension. For example "Podcast_12.jpg" at width 640 becomes
                     // "Podcast_12_640.jpg". The resize reads from the originally uploaded file.
-                    if (!ProcesarArchivoRedimension(new RedimensionData(ConfigurationManager.AppSettings["DIR_REPOSITORIO"]+"Podcasts\\" + imgori, ConfigurationManager.AppSettings["DIR_REPOSITORIO"]+"Podcasts\\" + imgNew.Insert(imgNew.LastIndexOf('.'), "_" + width.ToString()), (int)calid, width, srcEx)))
+                    if (!ProcesarArchivoRedimension(new RedimensionData(ConfigurationManager.AppSettings["DIR_REPOSITORIO"]+"Podcasts\\" + imgori, ConfigurationManager.AppSettings["DIR_REPOSITORIO"]+"Podcasts\\" + imgNew.Insert(imgNew.LastIndexOf('.'), "_" + width.ToString()), calid, width, height)))
                     {
                         Danger(frmModal, "Error en el alta de la redimensión.");
                         return false;
@@ -357,7 +357,7 @@ namespace BackendPortal.Controllers
         {
             List<int> Redimensiones = new List<int> { 300, 640, 1000 };
             int calid = 75; //calidad: predeterminada 
-            int srcEx = 0;
+            int height = 0;
 
             string NameFormat = "Episodio_[id].jpg";
 
@@ -375,7 +375,7 @@ namespace BackendPortal.Controllers
         
                 foreach (int width in Redimensiones)
                 {
-                    if (!ProcesarArchivoRedimension(new RedimensionData(ConfigurationManager.AppSettings["DIR_REPOSITORIO"]+"Podcasts\\" + imgori, ConfigurationManager.AppSettings["DIR_REPOSITORIO"]+"Podcasts\\" + imgNew.Insert(imgNew.LastIndexOf('.'), "_" + width.ToString()), (int)calid, width, srcEx)))
+                    if (!ProcesarArchivoRedimension(new RedimensionData(ConfigurationManager.AppSettings["DIR_REPOSITORIO"]+"Podcasts\\" + imgori, ConfigurationManager.AppSettings["DIR_REPOSITORIO"]+"Podcasts\\" + imgNew.Insert(imgNew.LastIndexOf('.'), "_" + width.ToString()), calid, width, height)))
                     {
                         Danger(frmModal, "Error en el alta de la redimensión.");
                         return false;

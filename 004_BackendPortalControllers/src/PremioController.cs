@@ -73,14 +73,12 @@ namespace BackendPortal.Controllers
                 Danger(frmPremio, "Error En La Busqueda. Por Favor Intente Nuevamente.");
             }
 
-            var rdo = new JsonResult
+            return new JsonResult
             {
                 Data = new { data = listado },
                 JsonRequestBehavior = JsonRequestBehavior.AllowGet,
                 MaxJsonLength = int.MaxValue
             };
-
-            return rdo;
         }
 
         public ActionResult Busqueda()
@@ -241,7 +239,7 @@ namespace BackendPortal.Controllers
         /// </summary>
         bool ProcesarArchivoUpload(PremioAltaDTO premio) 
 	    {
-		    const int cropFlag = 0;
+		    const int height = 0;
 		    const int calid = 75; //calidad: predeterminada 
 		    List<int> redimensiones = new List<int>(){150, 300, 640};
 
@@ -261,7 +259,7 @@ namespace BackendPortal.Controllers
 	    	    {
 	    	        // The resize source is the uploaded file itself. Each target gets a width
 	    	        // suffix, for example "_300".
-	    	        if (!ProcesarArchivoRedimension(new RedimensionData(imgRuta + imgori, imgRuta + imgNew.Insert(imgNew.LastIndexOf('.'), "_" + width.ToString()), calid, width, cropFlag)))
+	    	        if (!ProcesarArchivoRedimension(new RedimensionData(imgRuta + imgori, imgRuta + imgNew.Insert(imgNew.LastIndexOf('.'), "_" + width.ToString()), calid, width, height)))
 	                {
                         Danger(frmModal, "Error en el alta de la redimensión.");
 	                    return false;

@@ -310,7 +310,7 @@ namespace BackendPortal.Controllers
             //set Redimensiones
             List<int> redimensiones = new List<int>() { 160, 288, 416, 800 };
             int quality = 75;
-            int quality_webp = 0;
+            int height = 0;
 
             string strArchivo = profesional.kind == "external" ? string.Concat("ext-", profesional.id, ".[formato]") : string.Concat(profesional.initials, ".[formato]");
 
@@ -342,7 +342,7 @@ namespace BackendPortal.Controllers
                 {
                     ProcesarArchivoRedimension(new RedimensionData(inputRuta: string.Concat(ConfigurationManager.AppSettings["DIR_REPOSITORIO"], "Profesionales\\", nombreArchivo),
                                                                    outputRuta: string.Concat(ConfigurationManager.AppSettings["DIR_REPOSITORIO"], "Profesionales\\", nombreRedArchivo.Insert((nombreRedArchivo.LastIndexOf('.')), "_" + redimension.ToString())),
-                                                                   quality: quality, width: redimension, height: quality_webp));
+                                                                   quality: quality, width: redimension, height: height));
                 }
             }
 

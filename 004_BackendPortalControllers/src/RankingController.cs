@@ -71,13 +71,13 @@ namespace BackendPortal.Controllers
         public JsonResult SetVisible(int id, int state)
         {
             // Starts as false, so any path that does not reach a successful update returns false.
-            var result = new s<bool>(false);
+            var result = new RespuestaEstado<bool>(false);
             try
             {
                 if (RankingBLL.SetVisible(id, state) > 0)
                 {
                     Success(frmReconocimientos, "Cambio Realizado Con Éxito!");
-                    result = new s<bool>(true);
+                    result = new RespuestaEstado<bool>(true);
                     return Json(result);
                 }
             }
@@ -99,14 +99,14 @@ namespace BackendPortal.Controllers
         public JsonResult EliminarRankingById(int id)
         {
             // Stays false unless the delete reports at least one affected row.
-            var result = new f<bool>(false);
+            var result = new RespuestaResultado<bool>(false);
             try
             {
                 var usuario = ObtenerSesion();
                 if (RankingBLL.EliminarRankingById(id, usuario.UserID) > 0)
                 {
                     Success(frmReconocimientos, "El Registro Se Borró Con Éxito!");
-                    result = new f<bool>(true);
+                    result = new RespuestaResultado<bool>(true);
 
                     return Json(result);
                 }
@@ -126,7 +126,7 @@ namespace BackendPortal.Controllers
         [HttpPost]
         public JsonResult Guardar(RankingVM r)
         {
-            var result = new f<bool>(false);
+            var result = new RespuestaResultado<bool>(false);
             if (ModelState.IsValid)
             {
                 try
@@ -160,8 +160,7 @@ namespace BackendPortal.Controllers
                                     Success(frmModalReconocimientos, "Registro Agregado Con Éxito!");
                                     // A successful create also returns the new id so the client
                                     // can refer to the stored entry.
-                                    var result1 = new t<bool, int>(true, id);
-                                    return Json(result1);
+                                    return Json(new RespuestaAlta<bool, int>(true, id));
                                 }
 
                             }
@@ -177,7 +176,7 @@ namespace BackendPortal.Controllers
                                 if (ProcesarArchivoUpload(r.Ranking))
                                 {
                                     Success(frmModalReconocimientos, "Registro Actualizado Con Éxito!");
-                                    result = new f<bool>(true);
+                                    result = new RespuestaResultado<bool>(true);
 
                                     return Json(result);
                                 }
@@ -209,10 +208,10 @@ namespace BackendPortal.Controllers
         [HttpPost]
         public JsonResult LlenarJSONGrilla(QRanking q)
         {
-            IList<RankingBasicDTO> planillasIntervenciones = new List<RankingBasicDTO>();
+            IList<RankingBasicDTO> rankings = new List<RankingBasicDTO>();
             try
             {
-                planillasIntervenciones = RankingBLL.ObtenerRankingsGrilla(q);
+                rankings = RankingBLL.ObtenerRankingsGrilla(q);
             }
             catch (Exception ex)
             {
@@ -221,7 +220,7 @@ namespace BackendPortal.Controllers
                 Danger(frmReconocimientos, "Error En La Busqueda. Por Favor Intente Nuevamente.");
             }
 
-            var returnGrilla = new d<IList<RankingBasicDTO>>(planillasIntervenciones);
+            var returnGrilla = new RespuestaGrilla<IList<RankingBasicDTO>>(rankings);
             var result = Json(returnGrilla, JsonRequestBehavior.AllowGet);
             // Raised to the maximum so large grids are not rejected by the default JSON length
             // limit.
@@ -252,10 +251,10 @@ namespace BackendPortal.Controllers
                 var _nombreArchivo = SubirArchivo(r.ImageUpload, r.Id, "Reconocimientos_[id].[formato]", imgRuta);
                 // The stored picture name always gets a .jpg extension, whatever the uploaded
                 // format; for id 7 saved as a .png, the record gets Reconocimientos_7.jpg.
-                var webpFile = System.IO.Path.ChangeExtension(_nombreArchivo, ".jpg");
+                var jpgFile = System.IO.Path.ChangeExtension(_nombreArchivo, ".jpg");
                 // An empty name means the save failed; the record's picture is updated only after
                 // a non-empty name is returned.
-                if (_nombreArchivo == "" || RankingBLL.NormalizarPicture(r.Id, webpFile) <= 0)
+                if (_nombreArchivo == "" || RankingBLL.NormalizarPicture(r.Id, jpgFile) <= 0)
                 {
                     Danger(frmModal, "Error en el alta de la imágen.");
                     return false;
@@ -266,7 +265,7 @@ namespace BackendPortal.Controllers
                     // Each copy inserts the width before the extension: Reconocimientos_7.jpg
                     // becomes Reconocimientos_7_150.jpg, _300.jpg and _640.jpg.
                     if (!ProcesarArchivoRedimension(new RedimensionData(imgRuta + _nombreArchivo,
-                                                                        imgRuta + webpFile.Insert(webpFile.LastIndexOf('.'), "_" + width.ToString()),
+                                                                        imgRuta + jpgFile.Insert(jpgFile.LastIndexOf('.'), "_" + width.ToString()),
                                                                         quality,
                                                                         width,
                                                                         height)))

@@ -68,11 +68,11 @@ namespace BackendPortal.Controllers
         /// <returns></returns>
         public JsonResult LlenarJSONGrillaSlide()
         {
-            IList<Models.DTO.SlideDTO> listaProvincias = new List<Models.DTO.SlideDTO>();
+            IList<Models.DTO.SlideDTO> slides = new List<Models.DTO.SlideDTO>();
 
             try
             {
-                listaProvincias = SlideBLL.GetSlides();
+                slides = SlideBLL.GetSlides();
             }
             catch (Exception ex)
             {
@@ -82,7 +82,7 @@ namespace BackendPortal.Controllers
             }
 
             // No draw field here, unlike the other grids; the list is sent as an array under data.
-            JsonResult j = Json(new { data = listaProvincias.ToArray() }, JsonRequestBehavior.AllowGet);
+            JsonResult j = Json(new { data = slides.ToArray() }, JsonRequestBehavior.AllowGet);
             j.MaxJsonLength = int.MaxValue;
 
             return j;
@@ -237,8 +237,8 @@ namespace BackendPortal.Controllers
             // Target widths; each copy is named by inserting _width before the extension, e.g.
             // Slide_7.jpg becomes Slide_7_480.jpg.
             List<int> resoluciones = new List<int>() { 480, 600, 800, 1200, 1600, 1900 };
-            int resolucionExactaSlider = 90;
-            int resolucionImagenesAccion = 0;
+            int calidad = 90;
+            int alto = 0;
             string nombreGuardadoSlide = "Slide_[id].[formato]";
 
             if(slide.imageUpload != null)
@@ -246,9 +246,9 @@ namespace BackendPortal.Controllers
                 string nombreArchivo = SubirArchivo(slide.imageUpload, slide.id, nombreGuardadoSlide, System.Configuration.ConfigurationManager.AppSettings["DIR_REPOSITORIO"] + "Slides");
                 // Only the extension changes: Slide_7.png becomes Slide_7.jpg; this is the name
                 // stored and the base for the resized copies.
-                string nombreArchivoFinalWebP = System.IO.Path.ChangeExtension(nombreArchivo, ".jpg");
+                string nombreArchivoJpg = System.IO.Path.ChangeExtension(nombreArchivo, ".jpg");
                 // An empty name means the upload failed; in that case nothing is resized.
-                if(nombreArchivo == string.Empty || SlideBLL.NormalizarImagen(slide.id, nombreArchivoFinalWebP) <= 0)
+                if(nombreArchivo == string.Empty || SlideBLL.NormalizarImagen(slide.id, nombreArchivoJpg) <= 0)
                 {
                     Danger(frmModal, "Error en el alta de la imágen.");
                     return false;
@@ -260,8 +260,8 @@ namespace BackendPortal.Controllers
                 {
                     if (!ProcesarArchivoRedimension(new BackendPortal.Models.RedimensionData(
                         System.Configuration.ConfigurationManager.AppSettings["DIR_REPOSITORIO"] + "Slides\\" + nombreArchivo,
-                        System.Configuration.ConfigurationManager.AppSettings["DIR_REPOSITORIO"] + "Slides\\" + nombreArchivoFinalWebP.Insert(nombreArchivoFinalWebP.LastIndexOf('.'), "_" + res.ToString()),
-                        resolucionExactaSlider, res, resolucionImagenesAccion
+                        System.Configuration.ConfigurationManager.AppSettings["DIR_REPOSITORIO"] + "Slides\\" + nombreArchivoJpg.Insert(nombreArchivoJpg.LastIndexOf('.'), "_" + res.ToString()),
+                        calidad, res, alto
                     )))
                     {
                         result = false;

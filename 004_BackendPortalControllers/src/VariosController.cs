@@ -738,8 +738,8 @@ namespace BackendPortal.Controllers
             if (doingBusiness.doing_business_Upload_es != null)
             {
                 //Subimos el archivo en es
-                string v1 = SubirArchivo(doingBusiness.doing_business_Upload_es, doingBusiness.id, nombre, ConfigurationManager.AppSettings["DIR_REPOSITORIO"] + frmVarios);
-                if (v1 == String.Empty || VariosBLL.NormalizarDoingBusinessEs(doingBusiness.id, v1) <= 0)
+                string archivoGuardado = SubirArchivo(doingBusiness.doing_business_Upload_es, doingBusiness.id, nombre, ConfigurationManager.AppSettings["DIR_REPOSITORIO"] + frmVarios);
+                if (archivoGuardado == String.Empty || VariosBLL.NormalizarDoingBusinessEs(doingBusiness.id, archivoGuardado) <= 0)
                 {
                     Danger(frmVarios, "Error en el alta del archivo en español.");
                     return false;
@@ -753,8 +753,8 @@ namespace BackendPortal.Controllers
             if (doingBusiness.doing_business_Upload_en != null)
             {
                 //Subimos el archivo en en
-                string v1 = SubirArchivo(doingBusiness.doing_business_Upload_en, doingBusiness.id, nombre, ConfigurationManager.AppSettings["DIR_REPOSITORIO"] + frmVarios);
-                if (v1 == String.Empty || VariosBLL.NormalizarDoingBusinessEn(doingBusiness.id, v1) <= 0)
+                string archivoGuardado = SubirArchivo(doingBusiness.doing_business_Upload_en, doingBusiness.id, nombre, ConfigurationManager.AppSettings["DIR_REPOSITORIO"] + frmVarios);
+                if (archivoGuardado == String.Empty || VariosBLL.NormalizarDoingBusinessEn(doingBusiness.id, archivoGuardado) <= 0)
                 {
                     Danger(frmVarios, "Error en el alta del archivo en inglés.");
                     return false;
@@ -772,8 +772,8 @@ namespace BackendPortal.Controllers
             if (brochure.brochure_Upload_es != null)
             {
                 //Subimos el archivo en es
-                string v1 = SubirArchivo(brochure.brochure_Upload_es, brochure.id, nombre, ConfigurationManager.AppSettings["DIR_REPOSITORIO"] + frmVarios);
-                if (v1 == String.Empty || VariosBLL.NormalizarBrochureEs(brochure.id, v1) <= 0)
+                string archivoGuardado = SubirArchivo(brochure.brochure_Upload_es, brochure.id, nombre, ConfigurationManager.AppSettings["DIR_REPOSITORIO"] + frmVarios);
+                if (archivoGuardado == String.Empty || VariosBLL.NormalizarBrochureEs(brochure.id, archivoGuardado) <= 0)
                 {
                     Danger(frmVarios, "Error en el alta del archivo en español.");
                     return false;
@@ -787,8 +787,8 @@ namespace BackendPortal.Controllers
             if (brochure.brochure_Upload_en != null)
             {
                 //Subimos el archivo en en
-                string v1 = SubirArchivo(brochure.brochure_Upload_en, brochure.id, nombre, ConfigurationManager.AppSettings["DIR_REPOSITORIO"] + frmVarios);
-                if (v1 == String.Empty || VariosBLL.NormalizarBrochureEn(brochure.id, v1) <= 0)
+                string archivoGuardado = SubirArchivo(brochure.brochure_Upload_en, brochure.id, nombre, ConfigurationManager.AppSettings["DIR_REPOSITORIO"] + frmVarios);
+                if (archivoGuardado == String.Empty || VariosBLL.NormalizarBrochureEn(brochure.id, archivoGuardado) <= 0)
                 {
                     Danger(frmVarios, "Error en el alta del archivo en inglés.");
                     return false;

@@ -43,7 +43,7 @@ namespace BackendPortal.Controllers
             }
             // The list is converted to an array for the grid wrapper; after an error it is still
             // the empty list, so the grid gets no rows.
-            var returnGrilla = new d<VinculosInternacionalesDTO[]>(vinculosInternacionales.ToArray());
+            var returnGrilla = new RespuestaGrilla<VinculosInternacionalesDTO[]>(vinculosInternacionales.ToArray());
             var result = Json(returnGrilla, JsonRequestBehavior.AllowGet);
             result.MaxJsonLength = int.MaxValue;
             return result;
@@ -110,7 +110,7 @@ namespace BackendPortal.Controllers
                             if (id <= 0)
                             {
                                 Danger(frmModal, "Error al insertar el Vínculo Internacional.");
-                                return Json(new f<bool>(false));
+                                return Json(new RespuestaResultado<bool>(false));
                             }
 
                             // The new id must be set before the upload, because the file name is
@@ -121,7 +121,7 @@ namespace BackendPortal.Controllers
                             // alert.
                             ProcesarArchivoUpload(vinculosInternacionalesModalVM.vinculosInternacionales);
                             Success(frmModal, "El Vínculo Internacional ha sido insertado exitosamente.");
-                            return Json(new f<bool>(true));
+                            return Json(new RespuestaResultado<bool>(true));
 
                         case "EDICION":
                         default:
@@ -130,13 +130,13 @@ namespace BackendPortal.Controllers
                             if (VinculosInternacionalesBLL.Actualizar(vinculosInternacionalesModalVM.vinculosInternacionales, usuario.UserID) <= 0)
                             {
                                 Danger(frmModal, "Error al actualizar el Vínculo Internacional.");
-                                return Json(new f<bool>(false));
+                                return Json(new RespuestaResultado<bool>(false));
                             }
 
                             ProcesarArchivoUpload(vinculosInternacionalesModalVM.vinculosInternacionales);
 
                             Success(frmModal, "El Vínculo Internacional ha sido actualizado exitosamente.");
-                            return Json(new f<bool>(true));
+                            return Json(new RespuestaResultado<bool>(true));
                     }
 
                 }
@@ -145,13 +145,13 @@ namespace BackendPortal.Controllers
                     Tools.GrabarErrorLog(ex);
                     Response.StatusCode = 404;
                     Danger(frmHome, string.Format("Error en el procesamiento de {0}", vinculosInternacionalesModalVM.modo));
-                    return Json(new f<bool>(false));
+                    return Json(new RespuestaResultado<bool>(false));
                 }
             }
 
             Danger(frmModal, "Error en los datos del formulario.");
 
-            return Json(new f<bool>(false));
+            return Json(new RespuestaResultado<bool>(false));
         }
 
         /// <summary>
@@ -210,18 +210,18 @@ namespace BackendPortal.Controllers
                 if (VinculosInternacionalesBLL.Eliminar(id, usuario.UserID) <= 0)
                 {
                     Danger(frmVinculosInternacionales, "Error al eliminar el Vínculo Internacional");
-                    return Json(new f<bool>(false));
+                    return Json(new RespuestaResultado<bool>(false));
                 }
 
                 Success(frmVinculosInternacionales, "El Vínculo Internacional ha sido eliminado exitosamente.");
-                return Json(new f<bool>(true));
+                return Json(new RespuestaResultado<bool>(true));
             }
             catch (Exception ex)
             {
                 Tools.GrabarErrorLog(ex);
                 Danger(frmVinculosInternacionales, "Se produjo un error al eliminar el Vínculo Internacional.");
             }
-            return Json(new f<bool>(false));
+            return Json(new RespuestaResultado<bool>(false));
         }
 
     }

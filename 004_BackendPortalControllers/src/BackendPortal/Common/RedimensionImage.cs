@@ -28,7 +28,7 @@ namespace BackendPortal.Common
         public int Height { get; set; }
 
         /// <summary>
-        /// Format usually .webp
+        /// File name pattern with [id] and [formato] placeholders, e.g. Novedad_[id].[formato]
         /// </summary>
         public string Format { get; set; }
 
