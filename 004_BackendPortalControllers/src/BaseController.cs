@@ -6,6 +6,7 @@ using System.Net;
 using System.Web;
 using System.Web.Mvc;
 using BackendPortal.BLL;
+using BackendPortal.Common;
 using BackendPortal.Models;
 using BackendPortal.Models.VM;
 using ImageProcessor;
@@ -30,30 +31,30 @@ namespace BackendPortal.Controllers
 
         public void Success(string keyName, string msg)
         {
-            AddAlert("success", keyName, msg);
+            AddAlert(Enums.AlertStyles.Success, keyName, msg);
         }
         public void Information(string keyName, string message)
         {
-            AddAlert("info", keyName, message);
+            AddAlert(Enums.AlertStyles.Information, keyName, message);
         }
         public void Warning(string keyName, string message)
         {
-            AddAlert("warning", keyName, message);
+            AddAlert(Enums.AlertStyles.Warning, keyName, message);
         }
         public void Danger(string keyName, string msg)
         {
-            AddAlert("error", keyName, msg);
+            AddAlert(Enums.AlertStyles.Error, keyName, msg);
         }
         private void AddAlert(string alertStyle, string keyName, string message)
         {
-            List<Alert> alerts = TempData.ContainsKey("TempDataAlerts") ? (List<Alert>)TempData["TempDataAlerts"] : new List<Alert>();
+            List<Alert> alerts = TempData.ContainsKey(Alert.TempDataKey) ? (List<Alert>)TempData[Alert.TempDataKey] : new List<Alert>();
             alerts.Add(new Alert
             {
                 AlertStyle = alertStyle,
                 KeyName = keyName,
                 Message = message
             });
-            TempData["TempDataAlerts"] = alerts;
+            TempData[Alert.TempDataKey] = alerts;
         }
 
         public ActionResult CargarAlertas(List<string> keyName)
