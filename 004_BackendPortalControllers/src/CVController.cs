@@ -56,7 +56,7 @@ namespace BackendPortal.Controllers
 
         public JsonResult LlenarJSONGrillaCV(QBusquedaCV busqueda)
         {
-            IList<CVDatosDTO> overviews = new List<CVDatosDTO>();
+            IList<CVDatosDTO> cvDatos = new List<CVDatosDTO>();
 
             if (busqueda.Apellido != null || busqueda.Dni != null || busqueda.FechaDesde != null || busqueda.FechaHasta != null)
             {
@@ -74,7 +74,7 @@ namespace BackendPortal.Controllers
                         busqueda.Dni = busqueda.Dni.Replace(' ', '|');
                     }
 
-                    overviews = CVBLL.GetCVs(busqueda);
+                    cvDatos = CVBLL.GetCVs(busqueda);
                 }
                 catch (Exception ex)
                 {
@@ -84,7 +84,7 @@ namespace BackendPortal.Controllers
                 }
             }
 
-            var jsonResult = Json(new { CVlist = overviews.ToArray() }, JsonRequestBehavior.AllowGet);
+            var jsonResult = Json(new { CVlist = cvDatos.ToArray() }, JsonRequestBehavior.AllowGet);
             jsonResult.MaxJsonLength = int.MaxValue;
             return jsonResult;
         }

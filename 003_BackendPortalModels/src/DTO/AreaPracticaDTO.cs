@@ -5,7 +5,7 @@ using System.Data.Linq.Mapping;
 namespace BackendPortal.Models.DTO
 {
     /// <summary>
-    /// ExtensiÃ³n de dto para mostrar en pantalla y carg2ar en base de datos
+    /// Extensión de dto para mostrar en pantalla y cargar en base de datos
     /// </summary>
     public class AreaPracticaDTO : AreaPractica 
     {

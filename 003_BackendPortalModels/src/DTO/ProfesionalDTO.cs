@@ -4,7 +4,7 @@ using System.Data.Linq.Mapping;
 namespace BackendPortal.Models.DTO
 {
     /// <summary>
-    /// ExtensiÃ³n de dto
+    /// Extensión de dto
     /// </summary>
     public class ProfesionalDTO : Profesional
     {
